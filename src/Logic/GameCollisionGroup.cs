@@ -1,0 +1,20 @@
+using Barrage.Controllers;
+using Barrage.Collisions;
+using Barrage.Items;
+using AvatarBump.Logic.Mode;
+using Barrage;
+using AvatarBump.Logic.Mode.Arcade;
+using AvatarBump.Items.Game.PowerUps;
+
+namespace AvatarBump.Logic
+{
+  /// <summary>
+  /// Each value is a single bit so groups can be OR-ed into masks. The next group should be 8.
+  /// </summary>
+  public enum GameCollisionGroup
+  {
+    Pots = 1,
+    StageBounds = 2,
+    PowerUps = 4,
+  }
+}

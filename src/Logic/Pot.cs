@@ -1,0 +1,437 @@
+using System;
+using System.Linq;
+
+using Microsoft.Xna.Framework;
+
+using Barrage.Mode;
+using Barrage.Global;
+using Barrage.Control;
+using Barrage.Items._2D;
+using Barrage.Items._3D;
+using Barrage.Elements;
+using Barrage.Nodes;
+using Barrage.Render;
+using Barrage.Elements.Cameras;
+using Barrage.Logic;
+using Barrage.Shaders;
+using Barrage.Exceptions;
+
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Barrage.FarseerPhysics;
+using Barrage.FarseerPhysics.Common;
+using System.Xml.XPath;
+using Barrage.FarseerPhysics.Factories;
+using Barrage.FarseerPhysics.Dynamics;
+using Barrage.FarseerPhysics.Collisions;
+
+namespace AvatarBump.Logic {
+	/// <summary>
+	/// Timed effects store their start time. Each one is active while start + duration is greater
+	/// than the stage time.
+	/// </summary>
+	class Pot : Entity {
+		public enum PotState {
+			Alive,
+			Dead
+		}
+
+		public delegate void PotHandler(Pot p);
+
+		public delegate void PotCollisionHandler(Pot p, Pot otherPot);
+		public delegate void PowerHandler(Pot p, Vector2 direction);
+
+		public const string POTS_DIR = "Pots/";
+
+		protected PotState state;
+
+		private PowerHandler y;
+		private PotHandler z;
+		private PotHandler aa;
+		private PotCollisionHandler ab;
+
+		private PotSelection selection;
+		private long deathTime, respawnTime;
+		private float deathAngle;
+
+		public PotState State { get { return state; } }
+		public bool IsAlive { get { return state == PotState.Alive; } }
+		public uint Id { get { return selection.Id; } }
+
+		public event PowerHandler OnUsePower {
+			add { y += value; }
+			remove { y -= value; }
+		}
+		public event PotHandler OnFall {
+			add { z += value; }
+			remove { z -= value; }
+		}
+		public event PotHandler OnRespawn {
+			add { aa += value; }
+			remove { aa -= value; }
+		}
+		public event PotCollisionHandler OnCollision {
+			add { ab += value; }
+			remove { ab -= value; }
+		}
+		public PotSelection PotSelection { get { return selection; } }
+
+		/// <summary>
+		/// Starting values equal minus each duration, so start + duration is 0 and no effect is
+		/// active at time 0.
+		/// </summary>
+		private long extraSpeed = -10000;
+		private long freeze = -3500;
+		private long freezePowerGauge = -12000;
+		private long extraWeight = -10000;
+		private long fastPowerGauge = -10000;
+		private long lifeGuard = -10000;
+
+		public Pot(PotSelection ps) : base(0.45f, 10f) {
+			this.selection = ps;
+		}
+
+		public long TimeDead { get { return Stage.Timer.TotalTime - deathTime; } }
+		public long TimeAlive { get { return Stage.Timer.TotalTime - respawnTime; } }
+
+		private Pot lastTouchedPot;
+		private long lastTouchedPotTime;
+		/// <summary>
+		/// The last pot touched by this one, or the last pushed by a power up owned 
+		/// by this one.
+		/// </summary>
+		public Pot LastTouchedPot { get { return lastTouchedPot; } }
+		/// <summary>
+		/// The timestamp of the last pot that was touched by this one, or the last
+		/// one pushed by a power up owned by this one.
+		/// </summary>
+		public long LastTouchedPotTime { get { return lastTouchedPotTime; } }
+		/// <summary>
+		/// The same pot always counts as its own team. Team -1 means no team and never matches, not
+		/// even another -1.
+		/// </summary>
+		public bool OnSameTeam(Pot otherPot) {
+			if (otherPot == this)
+				return true;
+			if (otherPot.PotSelection.Team == -1 || PotSelection.Team == -1)
+				return false;
+			return otherPot.PotSelection.Team == PotSelection.Team;
+		}
+
+		// Geometria
+		private static Barrage.FarseerPhysics.Dynamics.Body sBody;
+		private static Barrage.FarseerPhysics.Collisions.Geom sGeom;
+		/// <summary>
+		/// Lazily built and shared by all pots, with the same radius 0.45 and mass 10 passed to the
+		/// base constructor.
+		/// </summary>
+		protected static Barrage.FarseerPhysics.Dynamics.Body PotsBody {
+			get {
+				if (sBody == null) {
+					sBody = BodyFactory.Instance.CreateCircleBody(0.45f, 10f);
+					// Keeps the shared body from going idle.
+					sBody.IsAutoIdle = false;
+				}
+				return sBody;
+			}
+		}
+		protected static Barrage.FarseerPhysics.Collisions.Geom PotsGeometry {
+			get {
+				if (sGeom == null)
+					sGeom = GeomFactory.Instance.CreateCircleGeom(PotsBody, 0.45f, 12);
+				return sGeom;
+			}
+		}
+
+		private uint powerGauge;
+		/// <summary>
+		/// Porcentaje de la barra de poder llena: [0, 1]
+		/// </summary>
+		public float PowerGauge { get { return (float)powerGauge / 4000f; } }
+		/// <summary>
+		/// The gauge holds 0 to 4000 units, and using the power also requires not being frozen.
+		/// </summary>
+		public bool CanUsePower { get { return powerGauge >= 4000 && !IsFrozen; } }
+
+		public override void SetStage(Stage stage) {
+			base.SetStage(stage);
+			// TimeAlive counts from the moment the pot joins the stage.
+			respawnTime = stage.Timer.TotalTime;
+		}
+
+		protected override void InitPhysics(float radius, float mass) {
+			base.InitPhysics(radius, mass);
+			entityBody.LinearDragCoefficient = 10;
+			entityGeom.CollisionResponseEnabled = true;
+			// Full bounce and no friction. The drag set here is overwritten every Update from
+			// WeightFactor.
+			entityGeom.RestitutionCoefficient = 1f;
+			entityGeom.CollisionCategories = CollisionCategory.Cat1;
+			entityGeom.CollidesWith = CollisionCategory.Cat1 | CollisionCategory.Cat2 | CollisionCategory.Cat3;
+			entityGeom.OnCollision += OnGeomCollision;
+			entityGeom.FrictionCoefficient = 0f;
+
+			Engine.Physics.Add(entityBody);
+			Engine.Physics.Add(entityGeom);
+		}
+
+		private bool OnGeomCollision(Geom g1, Geom g2, ContactList cList) {
+			Pot p2 = g2.Tag as Pot;
+			if (p2 != null) {
+				// A contact is recorded if at least one of the two pots is alive. Items are only
+				// picked up by a live pot.
+				if (IsAlive || p2.IsAlive)
+					PotCollision(p2);
+			}
+			if (IsAlive) {
+				DummyItem di = g2.Tag as DummyItem;
+				if (di != null)
+					Stage.TouchedDummy(this, di);
+
+				PowerUp pu = g2.Tag as PowerUp;
+				if (pu != null)
+					Stage.GotPowerUp(pu, this);
+			}
+			// Returning true keeps the physical collision response.
+			return true;
+		}
+
+		protected virtual void PotCollision(Pot p) {
+			lastTouchedPot = p;
+			lastTouchedPotTime = Stage.Timer.TotalTime;
+			Stage.PotCollision(this, p);
+			if (ab != null) ab(this, p);
+		}
+
+		/// <summary>
+		/// Lets power-up pushes count as touches for scoring falls.
+		/// </summary>
+		public void SetAffectedByPowerUp(Pot powerUpOwner) {
+			lastTouchedPot = powerUpOwner;
+			lastTouchedPotTime = Stage.Timer.TotalTime;
+		}
+
+		protected virtual void PowerAvailable() {
+		}
+
+		public virtual void Update() {
+			if (!Enabled) return;
+			bool couldPower = CanUsePower;
+			// The gauge gains one unit per ms, or 2.5 with the fast gauge, so it fills in 4000 ms
+			// or 1600 ms.
+			if (!IsPowerGaugeFrozen)
+				powerGauge += (uint)((float)Stage.Timer.LastInterval * PowerGaugeSpeed);
+			powerGauge = Math.Min(powerGauge, 4000u);
+			// Fires only on the transition to usable, which includes thawing with a full gauge.
+			if (!couldPower && CanUsePower) PowerAvailable();
+
+			// Extra weight scales mass and drag from 10 to 25.
+			Body.Mass = 10 * WeightFactor;
+			Body.LinearDragCoefficient = 10 * WeightFactor;
+
+			switch (state) {
+				case PotState.Alive:
+					// Speed cap is 15, or 22.5 with extra speed.
+					if (Body.LinearVelocity.Length() > 15 * SpeedFactor)
+						Body.LinearVelocity = GameMath.VectorSetLength(Body.LinearVelocity, 15 * SpeedFactor);
+					float Position_Length = Position.Length();
+					// Past radius 6 the pot always falls. Between 5.75 and 6 it falls only while
+					// moving outward.
+					if (Position_Length > 6f ||
+						(Position_Length > 5.75f &&
+						Vector2.Dot(Body.LinearVelocity, Position) > 0))
+						Die();
+					break;
+				case PotState.Dead:
+					// A dead pot orbits the rim at radius 6, advancing 0.0004 rad per ms, about
+					// 1.4 rad over the 3500 ms before respawn.
+					SetPosition(GameMath.VectorFromAngle(deathAngle + 0.0004f * TimeDead, 6));
+					Body.LinearVelocity = Vector2.Zero;
+					if (TimeDead > 3500) Respawn();
+					break;
+			}
+		}
+
+		protected void Move(Vector2 movement) {
+			if (IsFrozen) return;
+			float length = movement.LengthSquared();
+			// Tiny inputs keep the previous orientation so it doesn't jitter.
+			if (length > 0.001f) orientation =
+				Vector2.Normalize(movement);
+			// Pushing with the current velocity uses force 80. Pushing against it brakes at 40,
+			// doubled with extra speed. Both are scaled by weight.
+			if (Vector2.Dot(movement, Body.LinearVelocity) >= 0)
+				Body.ApplyForce(movement * 80f * SpeedFactor * WeightFactor);
+			else
+				Body.ApplyForce(movement * 40f * BrakeFactor * WeightFactor);
+		}
+		public void FillPowerGauge() {
+			powerGauge = 4000;
+		}
+		public void EmptyPowerGauge() {
+			powerGauge = 0;
+		}
+
+		public bool UsePower(Vector2 direction) {
+			return UsePower(direction, 1f);
+		}
+		public virtual bool UsePower(Vector2 direction, float factor) {
+			// A zero direction is rejected before the gauge is spent.
+			if (direction.LengthSquared() == 0) return false;
+			if (!CanUsePower || !IsAlive) return false;
+			// The velocity is replaced outright with a dash of length 10 * factor.
+			Body.LinearVelocity = GameMath.VectorSetLength(direction, factor * 10f);
+			powerGauge = 0;
+			if (y != null) y(this, direction);
+			Stage.PotUsePower(this, direction);
+			return true;
+		}
+
+		/// <summary>
+		/// Indica si la maceta está siendo potenciada con el powerup Plus, que le permite
+		/// ir mas rapido y poder avanzar.
+		/// </summary>
+		public bool IsExtraSpeed {
+			get {
+				return extraSpeed + 10000 > Stage.Timer.TotalTime;
+			}
+		}
+		public long ExtraMultiplierTimeLeft { get { return (extraSpeed + 10000) - Stage.Timer.TotalTime; } }
+		protected float SpeedFactor { get { return IsExtraSpeed ? 1.5f : 1; } }
+		protected float BrakeFactor { get { return IsExtraSpeed ? 2f : 1; } }
+		/// <summary>
+		/// Hace que una maceta reciba el multiplicador de velocidad durante 10 segundos.
+		/// </summary>
+		public void SetExtraSpeed() {
+			extraSpeed = Stage.Timer.TotalTime;
+		}
+
+		/// <summary>
+		/// Indica si la maceta está congelada.
+		/// </summary>
+		public bool IsFrozen { get { return freeze + 3500 > Stage.Timer.TotalTime; } }
+		public long FreezeTimeLeft { get { return (freeze + 3500) - Stage.Timer.TotalTime; } }
+		public void Freeze() {
+			if (!IsAlive) return;
+			freeze = Stage.Timer.TotalTime;
+			Body.LinearVelocity = Vector2.Zero;
+		}
+
+		/// <summary>
+		/// Indica si se está recibiendo el powerup FreezePowerGauge, que no permite
+		/// cargar la barra de poder.
+		/// </summary>
+		public bool IsPowerGaugeFrozen {
+			get {
+				return freezePowerGauge + 12000 > Stage.Timer.TotalTime;
+			}
+		}
+		public long FreezePowerGaugeTimeLeft { get { return (freezePowerGauge + 12000) - Stage.Timer.TotalTime; } }
+		/// <summary>
+		/// Congela la barra de poder de una maceta.
+		/// </summary>
+		public void FreezePowerGauge() {
+			freezePowerGauge = Stage.Timer.TotalTime;
+		}
+
+		public bool IsExtraWeight {
+			get {
+				return extraWeight + 10000 > Stage.Timer.TotalTime;
+			}
+		}
+		public long ExtraWeightTimeLeft { get { return (extraWeight + 10000) - Stage.Timer.TotalTime; } }
+		protected float WeightFactor { get { return IsExtraWeight ? 2.5f : 1; } }
+		/// <summary>
+		/// Hace que una maceta pese más y no pueda ser movida con facilidad por otras macetas.
+		/// </summary>
+		public void SetExtraWeight() {
+			extraWeight = Stage.Timer.TotalTime;
+		}
+
+		public bool IsFastPowerGauge {
+			get {
+				return fastPowerGauge + 10000 > Stage.Timer.TotalTime;
+			}
+		}
+		public long FastPowerGaugeTimeLeft { get { return (fastPowerGauge + 10000) - Stage.Timer.TotalTime; } }
+		protected float PowerGaugeSpeed { get { return IsFastPowerGauge ? 2.5f : 1; } }
+		/// <summary>
+		/// Hace que una maceta cargue muy rápido su barra de poder.
+		/// </summary>
+		public void SetFastPowerGauge() {
+			fastPowerGauge = Stage.Timer.TotalTime;
+		}
+
+		public bool IsLifeGuard {
+			get {
+				return lifeGuard + 10000 > Stage.Timer.TotalTime;
+			}
+		}
+		public long LifeGuardTimeLeft { get { return (lifeGuard + 10000) - Stage.Timer.TotalTime; } }
+		public void SetLifeGuard() {
+			lifeGuard = Stage.Timer.TotalTime;
+		}
+
+		public void ReceiveEarthquake() {
+			Body.LinearVelocity = Vector2.Zero;
+			// A near-zero shake is skipped because it has no direction to scale to 35.
+			Vector2 shake = GameMath.RandomVector2() * 2 - Vector2.One;
+			if (shake.Length() > 0.0001f) Body.ApplyImpulse(GameMath.VectorSetLength(shake, 35f));
+		}
+
+		/// <summary>
+		/// FreezePowerGauge is not reset here, so it survives death and respawn.
+		/// </summary>
+		protected void RestorePowers() {
+			extraSpeed = -10000;
+			freeze = -3500;
+			extraWeight = -10000;
+			lifeGuard = -10000;
+			fastPowerGauge = -10000;
+		}
+
+		public void Die() {
+			Die(true);
+		}
+
+		public virtual void Die(bool invokeFallEvent) {
+			// Lifeguard cancels the fall once: it is consumed and the pot is thrown inward at
+			// speed 10.
+			if (IsLifeGuard) {
+				lifeGuard = -10000;
+				Body.LinearVelocity = -GameMath.VectorSetLength(Position, 10);
+				Stage.PotLifeguardUsed(this);
+			} else {
+				RestorePowers();
+				deathTime = Stage.Timer.TotalTime;
+				state = PotState.Dead;
+				// The stage is told before the pot is snapped onto the rim at radius 6. Snapping
+				// keeps the direction, so deathAngle is the fall direction.
+				Stage.PotFall(this);
+				SetPosition(GameMath.VectorSetLength(Position, 6));
+				Body.LinearVelocity = Vector2.Zero;
+				deathAngle = GameMath.VectorAngle(Position);
+				if (z != null) z(this);
+			}
+		}
+		private void Respawn() {
+			RestorePowers();
+			// The pot reenters from the rim, pushed toward the centre at speed 8.
+			Body.LinearVelocity = -GameMath.VectorSetLength(Position, 8);
+			state = PotState.Alive;
+			respawnTime = Stage.Timer.TotalTime;
+			if (aa != null) aa(this);
+		}
+
+		public override void Dispose() {
+			// Handlers are cleared so no subscriber is reached or kept alive after disposal.
+			if (entityGeom != null) entityGeom.OnCollision -= OnGeomCollision;
+			selection = null;
+			y = null;
+			z = null;
+			aa = null;
+			ab = null;
+			base.Dispose();
+		}
+	}
+}
