@@ -83,34 +83,34 @@ namespace AvatarBump {
         /// </summary>
         public override GameSection GetSection(int sectionId) {
             switch (sectionId) {
-                case (int)GameSectionId.MainMenu:
+                case (int)GameState.MainMenu:
                     return new Sections.MainMenuSection();
 
-                case (int)GameSectionId.LoadingScreen:
+                case ExtendedGameState.Loading:
                     return new Sections.LoadingSection();
 
-                case (int)GameSectionId.ConfigureVersus:
+                case ExtendedGameState.ConfigureVersus:
                     return new Sections.ConfigureVersusSection();
 
-                case (int)GameSectionId.Settings:
+                case ExtendedGameState.Settings:
                     return new Sections.SettingsSection();
 
-                case (int)GameSectionId.HighScores:
+                case ExtendedGameState.HighScores:
                     return new Sections.HighScoresSection();
 
-                case (int)GameSectionId.Extras:
+                case ExtendedGameState.Extras:
                     return new Sections.ExtrasSection();
 
-                case (int)GameSectionId.GameInstructions:
+                case ExtendedGameState.HowToPlay:
                     return new Sections.GameInstructionsSection();
 
-                case (int)GameSectionId.Credits:
+                case ExtendedGameState.Credits:
                     return new Sections.CreditsSection();
 
-                case (int)GameSectionId.OtherGames:
+                case ExtendedGameState.OtherGames:
                     return new Sections.OtherGamesSection();
 
-                case (int)GameSectionId.GameResults:
+                case ExtendedGameState.VersusResults:
                     return new Sections.VersusResultsSection();
 
                 default: return base.GetSection(sectionId);

@@ -4,7 +4,6 @@ using Barrage.Items;
 using AvatarBump.Logic.Mode;
 using Barrage;
 using AvatarBump.Logic.Mode.Arcade;
-using AvatarBump.Items.Game.PowerUps;
 
 namespace AvatarBump.Logic
 {

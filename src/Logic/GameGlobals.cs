@@ -3,12 +3,9 @@ using Barrage.GameUtils.Logic;
 using Barrage.GameUtils.Visuals;
 using Barrage.GameUtils.Visuals.Buffs;
 using Barrage.Global;
-using Barrage.Item;
-using Barrage.Item.BaseItems;
 using Barrage.Meshes;
 using Barrage.Meshes.Font;
 using Barrage.Physics;
-using Barrage.Scene;
 
 using Barrage.Shaders;
 using Microsoft.Xna.Framework;

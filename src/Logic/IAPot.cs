@@ -46,7 +46,7 @@ namespace AvatarBump.Logic
                 {
                     // Only live pots of human players are targets; other computer pots are
                     // ignored, so bots never hunt each other.
-                    if (ReferenceEquals(pot, this) == false && pot.State == Entity.EntityState.Playing && !(pot is IAPot))
+                    if (ReferenceEquals(pot, this) == false && pot.State == PotState.Alive && !(pot is IAPot))
                     {
                         Vector2 dist = pot.Position - this.Position;
                         // Squared distance is enough for picking the closest pot and skips a
@@ -131,7 +131,7 @@ namespace AvatarBump.Logic
 	            }
 
                 // Steering force scales from 0.2 to 0.4 with time alive.
-                GameMath.VectorSetLength(direction, GameMath.Interpolate(0.2f, 0.4f, alphaTimeAlive));
+                direction = GameMath.VectorSetLength(direction, GameMath.Interpolate(0.2f, 0.4f, alphaTimeAlive));
                 Move(direction);
             }
 

@@ -407,11 +407,11 @@ namespace AvatarBump.Logic {
 				state = PotState.Dead;
 				// The stage is told before the pot is snapped onto the rim at radius 6. Snapping
 				// keeps the direction, so deathAngle is the fall direction.
-				Stage.PotFall(this);
+				if (invokeFallEvent) Stage.PotFall(this);
 				SetPosition(GameMath.VectorSetLength(Position, 6));
 				Body.LinearVelocity = Vector2.Zero;
 				deathAngle = GameMath.VectorAngle(Position);
-				if (z != null) z(this);
+				if (invokeFallEvent && z != null) z(this);
 			}
 		}
 		private void Respawn() {

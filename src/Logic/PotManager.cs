@@ -171,9 +171,9 @@ namespace AvatarBump.Logic
             // normal-map shader expects.
             m.FirstMaterial.Texture = TextureManager.LoadTexture(PotTexturePath(potModelIndex, potTextureIndex), true);
             m.FirstMaterial.Textures.Add(TextureManager.LoadTexture(PotNormalPath(potModelIndex, potTextureIndex), true));
-            m.FirstMaterial.Ambient = Microsoft.Xna.Framework.Graphics.Color.White;
-            m.FirstMaterial.Diffuse = Microsoft.Xna.Framework.Graphics.Color.White;
-            m.FirstMaterial.Specular = Microsoft.Xna.Framework.Graphics.Color.White;
+            m.FirstMaterial.Ambient = Microsoft.Xna.Framework.Color.White;
+            m.FirstMaterial.Diffuse = Microsoft.Xna.Framework.Color.White;
+            m.FirstMaterial.Specular = Microsoft.Xna.Framework.Color.White;
             m.FirstMaterial.Shininess = 30;
 
             return m;

@@ -132,7 +132,7 @@ namespace AvatarBump.Logic
             // The description is borrowed from the shared manager and handed back in Dispose.
             avatar = AvatarDescriptionManager.FetchDescription();
             // Every computer slot gets the same color.
-            Color = Microsoft.Xna.Framework.Graphics.Color.Violet;
+            Color = Microsoft.Xna.Framework.Color.Violet;
         }
 
         // Avatar

@@ -2,7 +2,6 @@ using System;
 using Barrage.GameUtils.Logic;
 using Barrage.Global;
 using Barrage.Meshes.Instanced;
-using Barrage.Scene;
 using Barrage.Meshes;
 using Microsoft.Xna.Framework;
 using Barrage.Content;
@@ -46,7 +45,7 @@ namespace AvatarBump.Logic
            if ( stage.Timer.TotalTime > nextAppearance && stage.PowerUps.Count < GameGlobals.MaxSimultaneousPowerUps)
            { 
                lastAppearance = stage.Timer.TotalTime;
-               stage.SpawnPowerUp((PowerUpType)GameMath.Random.Next((int)PowerUpType.AmountOfPowerUps));
+               stage.SpawnPowerUp((PowerUpType)GameMath.Random.Next((int)PowerUpType.Count));
                CalcNextAppearance();
            }
        }

@@ -1,5 +1,4 @@
 using System;
-using AvatarBump.Items.Game.PowerUps;
 
 namespace AvatarBump.Logic
 {

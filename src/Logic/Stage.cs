@@ -7,14 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace AvatarBump.Logic
 {
-	public enum StageState
-	{
-		Starting,
-		Playing,
-		Paused,
-		Finished
-	}
-
 	//class defining functions common to all lanes
 	class Stage : IDisposable
 	{

@@ -16,7 +16,7 @@ namespace AvatarBump.Meshes
             initMesh();
 
             Barrage.Material m = new Barrage.Material();
-            m.Ambient = Microsoft.Xna.Framework.Graphics.Color.Gray;
+            m.Ambient = Microsoft.Xna.Framework.Color.Gray;
             m.Shininess = 40;
             materials.Add(m);
             shader = ShaderManager.Shaders["Ground"];

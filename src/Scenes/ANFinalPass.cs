@@ -1,6 +1,7 @@
 using Barrage.Scenes;
 using Barrage.Render;
 using Barrage.Shaders;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace AvatarBump.Scenes {

@@ -1,6 +1,7 @@
 using Barrage;
 using Barrage.Render;
 using AvatarBump.Scenes;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace AvatarBump.Sections

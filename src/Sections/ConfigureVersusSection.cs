@@ -40,7 +40,7 @@ namespace AvatarBump.Sections
 
         public override int Id
         {
-            get { return (int)GameSections.ConfigureVersus; }
+            get { return ExtendedGameState.ConfigureVersus; }
         }
 
         public ConfigureVersusSection() : 
@@ -60,7 +60,7 @@ namespace AvatarBump.Sections
                 playList.addOption(it, current.Name);
             }
 
-            playList.CurrentOption = GameConfig.VersusOptions.playlist;
+            playList.CurrentOption = Config.GameConfig.VersusOptions.playlist;
 
 
             Selector roundDuration = Layout.GetControl(RoundDurationSelector) as Selector;
@@ -74,7 +74,7 @@ namespace AvatarBump.Sections
                     roundDuration.addOption(it, GameMath.IntToString(it / (1000 * 60))
                         + ":" + GameMath.IntToString((it / 1000) % 60, "00"));
                 }
-                roundDuration.CurrentOption = GameConfig.VersusOptions.roundDuration;
+                roundDuration.CurrentOption = Config.GameConfig.VersusOptions.roundDuration;
             }
             else
             {
@@ -93,7 +93,7 @@ namespace AvatarBump.Sections
                 {
                     roundNumber.addOption(it, GameMath.IntToString(it));
                 }
-                roundNumber.CurrentOption = GameConfig.VersusOptions.roundNumber;
+                roundNumber.CurrentOption = Config.GameConfig.VersusOptions.roundNumber;
             }
             else
             {
@@ -147,12 +147,12 @@ namespace AvatarBump.Sections
 
 
             // Chosen values are saved so the selectors reopen at them next time.
-            GameConfig.VersusOptions = new Sections.VersusOptions(playList.CurrentOption, roundDuration.CurrentOption, roundNumber.CurrentOption);
-            GameConfig.SaveConfig();
+            Config.GameConfig.VersusOptions = new Sections.VersusOptions(playList.CurrentOption, roundDuration.CurrentOption, roundNumber.CurrentOption);
+            Config.GameConfig.SaveConfig();
 
             // Starts the game before switching section so the stage finds a running game.
             GameManager.StartGame();
-            Engine.Game.NextGameSectionId = (int)GameSections.Stage;
+            Engine.Game.NextGameSectionId = ExtendedGameState.Loading;
         }
     }
 }

@@ -56,7 +56,7 @@ namespace AvatarBump.Sections
         {
             get
             {
-                return (int)SectionId.GameInstructions;
+                return ExtendedGameState.HowToPlay;
             }
         }
 
@@ -137,7 +137,7 @@ namespace AvatarBump.Sections
         private void Back()
         {
             // Both cancel paths go back to the HowToPlay section.
-            Engine.Game.NextGameSectionId = (int)SectionId.HowToPlay;
+            Engine.Game.NextGameSectionId = ExtendedGameState.Extras;
         }
 
         #endregion

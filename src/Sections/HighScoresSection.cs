@@ -29,7 +29,7 @@ namespace AvatarBump.Sections
         {
             get
             {
-                return (int) ESection.HighScores;
+                return ExtendedGameState.HighScores;
             }
         }
 

@@ -33,7 +33,7 @@ namespace AvatarBump.Sections
             Layout.AddControl(loader);
         }
 
-        public override int Id { get { return Sections.IDs.STAGE_LOADING; } }
+        public override int Id { get { return ExtendedGameState.Loading; } }
 
         private void OnInteraction()
         {

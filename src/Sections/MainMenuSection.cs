@@ -17,7 +17,7 @@ namespace AvatarBump.Sections
 {
     class MainMenuSection : BGSection
     {
-        public override int Id { get { return IDs.MAIN_MENU; } }
+        public override int Id { get { return (int)Barrage.GameState.MainMenu; } }
 
         /// <summary>
         /// Static so the trial message appears once per run, not each time the menu is re-entered.
@@ -92,13 +92,13 @@ namespace AvatarBump.Sections
             // Binds the menu to the player who pressed, so only that controller drives the next
             // screen.
             Controls.SetIndex(whoPressed);
-            Engine.Game.NextGameSectionId = IDs.MENU_SETTINGS;
+            Engine.Game.NextGameSectionId = ExtendedGameState.Settings;
         }
 
         private void ExtrasButtonClick(Button button, Microsoft.Xna.Framework.PlayerIndex whoPressed)
         {
             Controls.SetIndex(whoPressed);
-            Engine.Game.NextGameSectionId = IDs.MENU_EXTRAS;
+            Engine.Game.NextGameSectionId = ExtendedGameState.Extras;
         }
 
 
@@ -118,7 +118,7 @@ namespace AvatarBump.Sections
             Logic.Mode.GameManager.StartGame();
             // The game must already be started here, since the loading section reads the current
             // config.
-            Engine.Game.NextGameSectionId = IDs.STAGE_LOADING;
+            Engine.Game.NextGameSectionId = ExtendedGameState.Loading;
         }
 
         private void CoopButtonClick(Button button, Microsoft.Xna.Framework.PlayerIndex whoPressed)

@@ -32,7 +32,6 @@ using Barrage.GameUtils.Meshes;
 using Barrage.Gamer;
 using Barrage.Render.MultiScene.Components;
 using AvatarBump.Config;
-using AvatarBump.GameGui;
 using AvatarBump.Logic.Mode;
 
 namespace AvatarBump.Sections
@@ -47,7 +46,7 @@ namespace AvatarBump.Sections
 
         public override int Id
         {
-            get { return (int)GameSections.PlayerSelect; }
+            get { return ExtendedGameState.PlayerSelect; }
         }
 
         List<RenderProcess> avatarRenderProcesses = new List<RenderProcess>(4);
@@ -163,7 +162,7 @@ namespace AvatarBump.Sections
                 PotSelectionManager.SetOptions(it.PlayerIndex, new PotSelectionManager.PotSelectionOptions(it.PotModelIndex, it.PotTextureIndex));
             }
 
-            GameConfig.SaveConfig();
+            Config.GameConfig.SaveConfig();
             // Only ready players keep input control after this screen.
             Barrage.Input.Controls.SetIndices(playerSelect.ValidPlayers);
 
@@ -172,12 +171,12 @@ namespace AvatarBump.Sections
             {
                 ((AvatarBump.Logic.Mode.Arcade.Coop.CoopGameConfig)GameManager.CurrentConfig).SetPlayers(PotSelections);
                 GameManager.StartGame();
-                Engine.Game.NextGameSectionId = (int)GameSections.Stage;
+                Engine.Game.NextGameSectionId = ExtendedGameState.Loading;
             }
             else if (GameManager.GameMode == GameMode.Versus)
             {
                 ((Logic.Mode.Versus.VersusGameConfig)GameManager.CurrentConfig).SetPlayers(PotSelections);
-                Engine.Game.NextGameSectionId = (int)GameSections.ConfigureVersus;
+                Engine.Game.NextGameSectionId = ExtendedGameState.ConfigureVersus;
             }
             
 

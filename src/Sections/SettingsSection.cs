@@ -7,7 +7,6 @@ using Barrage.GUI.Controls.InteractionControls;
 using Microsoft.Xna.Framework;
 using Barrage.Language;
 using Microsoft.Xna.Framework.GamerServices;
-using Barrage.Input.Controls;
 using Barrage.Input;
 
 namespace AvatarBump.Sections
@@ -55,8 +54,8 @@ namespace AvatarBump.Sections
         {
             // A sample rumble plays only when vibration is turned on with exactly one player
             // index, so it is clear which pad to shake.
-            if (selection == 1 && PlayerIndices.Count == 1)
-                Gamepad.Instance(PlayerIndices[0]).vibrateFor(0.4f, 0.4f, 333);
+            if (selection == 1 && Controls.PlayerIndices.Count == 1)
+                Gamepad.Instance(Controls.PlayerIndices[0]).vibrateFor(0.4f, 0.4f, 333);
         }
 
         private void FillVolumes()

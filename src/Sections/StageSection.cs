@@ -141,7 +141,7 @@ namespace AvatarBump.Sections
         {
             get
             {
-                return (int)SectionId.PlayingStage;
+                return ExtendedGameState.Playing;
             }
         }
 
@@ -300,10 +300,10 @@ namespace AvatarBump.Sections
                     switch (action)
                     {
                         case HUDScene.EFinishAction.Retry:
-                            Engine.Game.NextGameSectionId = (int)SectionId.ArcadePreGame;
+                            Engine.Game.NextGameSectionId = ExtendedGameState.Loading;
                             break;
                         default:
-                            Engine.Game.NextGameSectionId = (int)SectionId.Menu;
+                            Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
                             break;
                     }
                     break;
@@ -316,15 +316,15 @@ namespace AvatarBump.Sections
                             ABM.Versus.VersusPersistentGameData data = (ABM.Versus.VersusPersistentGameData)ABM.GameManager.PersistentData;
                             if (data.Finished)
                             {
-                                Engine.Game.NextGameSectionId = (int)SectionId.VersusResults;
+                                Engine.Game.NextGameSectionId = ExtendedGameState.VersusResults;
                             }
                             else
                             {
-                                Engine.Game.NextGameSectionId = (int)SectionId.ArcadePreGame;
+                                Engine.Game.NextGameSectionId = ExtendedGameState.Loading;
                             }
                             break;
                         default:
-                            Engine.Game.NextGameSectionId = (int)SectionId.Menu;
+                            Engine.Game.NextGameSectionId = (int)GameState.MainMenu;
                             break;
                     }
                     break;
@@ -412,7 +412,7 @@ namespace AvatarBump.Sections
 
             switch (stage.StageState)
             {
-                case EStageState.Starting:
+                case StageState.Created:
                     if (startTimer == 0)
                     {
                         startTimer = Barrage.Global.Timer.DefaultTimer.CurrentTotalTime;

@@ -31,7 +31,7 @@ namespace AvatarBump.Template
             splatItem.RectangleMesh.Offset = new Vector2(0, -5f);
             addElement(splatItem);
 
-            text = new BasicText(GameTemplate.TitleFont, new TextDrawProperties(1.0f, Vector2.Zero, HorizontalAlignment.CENTER), 40);
+            text = new BasicText(GameTemplate.TitleFont, new TextDrawProperties(1.0f, Vector2.Zero, HorizontalAlignment.Center), 40);
 
             // Sits 40% of the pseudo back buffer height below the origin, tilted by a random angle
             // in [-0.1, 0.1] about Z so each title looks slightly different.

@@ -1,6 +1,5 @@
 using Barrage;
 using Barrage.GameUtils.Template;
-using AvatarBump.Logic.Trophies;
 using Barrage.GUI.Elements;
 using Barrage.Elements;
 using Barrage.Global;
@@ -95,7 +94,7 @@ namespace AvatarBump.Template
 
             #region Controls
 
-            GroupControlCreatorManager.Instance.addFactory(HighScores.MyType, HighScoresCreator.Instance);
+            GroupControlCreatorManager.Instance.addFactory(HighScores.Type, HighScoresCreator.Instance);
 
             #endregion
         }
@@ -110,7 +109,7 @@ namespace AvatarBump.Template
             {
                 #region Control Creator
 
-                case HighScores.MyType:
+                case HighScores.Type:
                     return new HighScoresNode((HighScores)control);
 
                 #endregion 
@@ -170,16 +169,16 @@ namespace AvatarBump.Template
         {
             switch (control.ControlType)
             {
-                case StageLoader.MyType:
+                case StageLoader.Type:
                     return new StageLoaderNode((StageLoader)control);
 
                 // Both accept and cancel of the player select go through the base cancel handler.
-                case ABPlayerSelect.MyType:
+                case ABPlayerSelect.Type:
                     ((ABPlayerSelect)control).OnCancelled += base.OnControlCancelled;
                     ((ABPlayerSelect)control).OnAccepted += base.OnControlCancelled;
                     return new ABPlayerSelectNode((ABPlayerSelect)control);
 
-                case ABVersusResults.MyType:
+                case ABVersusResults.Type:
                     ((ABVersusResults)control).OnAccepted += base.OnControlCancelled;
                     return new ABVersusResultsNode((ABVersusResults)control);
             }

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Barrage;
 using Barrage.Meshes.Text;
 using Barrage.Textures;
-using AvatarBump.Resources;
 using Barrage.Language;
 using AvatarBump.Logic;
 using AvatarBump.Logic.Mode;

@@ -91,7 +91,7 @@ namespace AvatarBump.Items.Game
 
             // Rows step down 50 units each from y=165, so a row left out here leaves a gap at
             // y=-35 instead of moving the score row up.
-            if (GameManager.GameMode == ModeManagement.EGameMode.Arcade)
+            if (GameManager.GameMode == GameMode.ArcadeSolo)
             {
                 t = new TextMesh(GameTemplate.StandardFont, new TextDrawProperties(1, new Vector2(-275, -35), HorizontalAlignment.Left), 40);
                 t.Text = LanguageExtender.Translate("WORLD_RANKING");
@@ -115,7 +115,7 @@ namespace AvatarBump.Items.Game
             livesLost = new TextMesh(GameTemplate.StandardFont, new TextDrawProperties(1, new Vector2(275, 15), HorizontalAlignment.Right), 40);
             scoreChartItem.addMesh(livesLost);
 
-            if (GameManager.GameMode == ModeManagement.EGameMode.Arcade)
+            if (GameManager.GameMode == GameMode.ArcadeSolo)
             {
                 worldRanking = new TextMesh(GameTemplate.StandardFont, new TextDrawProperties(1, new Vector2(275, -35), HorizontalAlignment.Right), 40);
                 scoreChartItem.addMesh(worldRanking);
@@ -187,7 +187,7 @@ namespace AvatarBump.Items.Game
             }
 
             // Only Arcade lists the share-score button, matching the Y handling in DoUpdate.
-            if (GameManager.GameMode == ModeManagement.EGameMode.Arcade)
+            if (GameManager.GameMode == GameMode.ArcadeSolo)
             {
                 buttonsText.Text = string.Format("{0} {1}   {2} {3}   {4} {5}",
                     ButtonInstructions.ButtonToCharacter(ButtonInstructions.InstructionsButtons.Back), LanguageExtender.Translate("RETRY"),
@@ -283,7 +283,7 @@ namespace AvatarBump.Items.Game
                             onConfirm(AvatarBump.Scenes.HUDScene.EFinishAction.Retry);
                         }
 
-                        if (GameManager.GameMode == ModeManagement.EGameMode.Arcade)
+                        if (GameManager.GameMode == GameMode.ArcadeSolo)
                         {
                             PlayerIndex player = PlayerIndex.One;
 

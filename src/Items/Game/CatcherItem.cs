@@ -11,9 +11,9 @@ namespace AvatarBump.Items.Game {
             itemMesh = Barrage.Meshes.MeshManager.Meshes["Catcher/catcher"];
             // These colours are set on the mesh object returned by the manager, so any other user
             // of that same object sees them too.
-            itemMesh.Diffuse = Microsoft.Xna.Framework.Graphics.Color.White;
-            itemMesh.FirstMaterial.Ambient = Microsoft.Xna.Framework.Graphics.Color.White;
-            itemMesh.FirstMaterial.Specular = Microsoft.Xna.Framework.Graphics.Color.White;
+            itemMesh.Diffuse = Microsoft.Xna.Framework.Color.White;
+            itemMesh.FirstMaterial.Ambient = Microsoft.Xna.Framework.Color.White;
+            itemMesh.FirstMaterial.Specular = Microsoft.Xna.Framework.Color.White;
             addMesh(itemMesh);
         }
 

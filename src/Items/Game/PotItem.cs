@@ -83,7 +83,7 @@ namespace AvatarBump.Items.Game
             ex.LeftEye = ex.RightEye = Microsoft.Xna.Framework.GamerServices.AvatarEye.Angry;
             ex.Mouth = Microsoft.Xna.Framework.GamerServices.AvatarMouth.Angry;
             avatarMesh.Expression = ex;
-            avatarMesh.FirstMaterial.Ambient = Microsoft.Xna.Framework.Graphics.Color.White;
+            avatarMesh.FirstMaterial.Ambient = Microsoft.Xna.Framework.Color.White;
             avatarItem = new Item(avatarMesh);
             // Lifts the avatar slightly so it sits on the seat.
             avatarItem.Motion.Translation = new Vector3(0, 0.05f, 0);

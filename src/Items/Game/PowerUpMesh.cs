@@ -3,7 +3,7 @@ using System;
 using Barrage.GameUtils.Logic;
 using Barrage.Global;
 using Barrage.Meshes.Instanced;
-using Barrage.Scene;
+using Barrage;
 using Barrage.Meshes;
 using Microsoft.Xna.Framework;
 using Barrage.Content;
@@ -62,7 +62,7 @@ namespace AvatarBump.Items.Game
 
             // Meshes are added in enum order, so list index i matches (PowerUpType)i as used by
             // modelIndex.
-            for (int i = 0; i < (int)PowerUpType.AmountOfPowerUps; ++i)
+            for (int i = 0; i < (int)PowerUpType.Count; ++i)
                 addPowerUp((PowerUpType)i);
 
         }

@@ -1,4 +1,4 @@
-using Barrage.Item;
+using Barrage;
 using AvatarBump.Items.Meshes;
 using AvatarBump.Logic.Mode;
 using AvatarBump.Logic.Mode.Versus;

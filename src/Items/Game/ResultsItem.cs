@@ -34,7 +34,7 @@ namespace AvatarBump.Items.Game
             placeIcon.Offset = new Vector2(-180f, 0);
             addMesh(placeIcon);
 
-            scoreText = new Barrage.Meshes.Text.TextMesh(Template.ExtendedGameTemplate.HUDFont, new TextDrawProperties(1.0f, new Vector2(0.0f, 8.0f), HorizontalAlignment.LEFT));
+            scoreText = new Barrage.Meshes.Text.TextMesh(Template.ExtendedGameTemplate.HUDFont, new TextDrawProperties(1.0f, new Vector2(0.0f, 8.0f), HorizontalAlignment.Left));
             scoreText.Text = "0";
             addMesh(scoreText);
         }

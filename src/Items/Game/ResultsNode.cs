@@ -6,26 +6,19 @@ using Barrage.Language;
 using Barrage.Meshes.Text;
 using Microsoft.Xna.Framework;
 using Barrage.Input;
-using Barrage.GUI.Controls.ButtonInstructions;
+using static Barrage.GUI.Controls.ButtonInstructions;
 using Barrage.Audios;
 using Barrage.Global;
 using Barrage.Paths.NPaths;
-using AvatarBump.Items.Multiplayer.PlayerScores;
 using AvatarBump.Scenes;
 using Barrage.GameUtils.Items;
-using AvatarBump.Dialogs;
-using AvatarBump.Multiplayer;
 using AvatarBump.Logic;
 using AvatarBump.Logic.Mode;
 using AvatarBump.Logic.Mode.Versus;
-using AvatarBump.Logic.Mode.Sugar;
 using AvatarBump.Logic.Mode.Arcade;
-using AvatarBump.Items.Multiplayer.MenuItems;
-using AvatarBump.Dialogs.Exits;
 using Barrage.Audios.Backgrounds;
-using AvatarBump.Dialogs.Versus;
 using Barrage.GameUtils.Logic.Network;
-using Barrage.GameUtils.Logic.ScoreManager;
+using static Barrage.GameUtils.Logic.ScoreManager;
 using Barrage.IO.Storage.OnlineProfile;
 using AvatarBump.Scores;
 using Barrage;
@@ -62,7 +55,7 @@ namespace AvatarBump.Items.Game
             this.stage = stage;
 
             this.gameOverNode = new Node();
-            this.gameOver = new TextMesh(GameTemplate.TitleFont, new TextDrawProperties(1, Vector2.Zero, HorizontalAlignment.Middle),
+            this.gameOver = new TextMesh(GameTemplate.TitleFont, new TextDrawProperties(1, Vector2.Zero, HorizontalAlignment.Center),
                 40);
             this.gameOver.Diffuse = GameTemplate.TitleColor;
             this.gameOverNode.Motion.Translation = new Vector3(0, 0, 0);
@@ -102,7 +95,7 @@ namespace AvatarBump.Items.Game
             this.showTime = Barrage.Global.Timer.DefaultTimer.TotalTime;
             this.gameOverAudio.Start();
 
-            MiniGameData currentGame = AvatarBump.Logic.Mode.GameManager.CurrentGame;
+            GameData currentGame = AvatarBump.Logic.Mode.GameManager.CurrentGame;
             GameConfig config = AvatarBump.Logic.Mode.GameManager.CurrentConfig;
 
             this.gameOver.Text = LanguageExtender.Translate("GAME_OVER_TITLE");

@@ -1,7 +1,7 @@
 using Barrage.GameUtils.Logic;
 using Barrage.Global;
 using Barrage.Meshes.Instanced;
-using Barrage.Scene;
+using Barrage;
 using Barrage.Meshes;
 using Microsoft.Xna.Framework;
 using Barrage.Content;
@@ -10,8 +10,8 @@ using Barrage.Textures;
 using Barrage.Meshes.Text;
 using Barrage.Shaders;
 using Barrage.Meshes.Utils;
-using Barrage.Item;
 using AvatarBump.Logic;
+using AvatarBump.Logic.Mode;
 using AvatarBump.Logic.Mode.Versus;
 using AvatarBump.Template;
 using Barrage.GameUtils.Player;

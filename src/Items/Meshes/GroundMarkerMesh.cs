@@ -1,3 +1,4 @@
+using Barrage;
 using Barrage.GameUtils.Meshes;
 using Barrage.Global.Vertex;
 using Barrage.Meshes;

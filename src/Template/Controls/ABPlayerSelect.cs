@@ -15,6 +15,8 @@ using AvatarBump.Logic;
 
 namespace AvatarBump.Template.Controls
 {
+    using Controls = Barrage.Input.Controls;
+
     /// <summary>
     /// Accept and cancel handlers return true to confirm; only then are OnAccepted or OnCancelled
     /// raised.
@@ -24,6 +26,17 @@ namespace AvatarBump.Template.Controls
     public delegate void ABPlayerSelectNotEnoughPlayersHandler(ABPlayerSelect sender);
     public delegate void ABPlayerSelectCancelledHandler();
     public delegate void ABPlayerSelectChangePotHandler(ABPlayerSelect sender, PlayerIndex index, PlayerPotSelection pps);
+
+    /// <summary>
+    /// Listed from least to most restrictive: every player, signed-in players only, Live-enabled
+    /// players only.
+    /// </summary>
+    public enum PlayerLevel
+    {
+        All,
+        SignedIn,
+        LiveEnabled,
+    }
 
     public class ABPlayerSelect : InteractiveControl
     {

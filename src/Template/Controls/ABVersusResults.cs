@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Barrage.Elements.Cameras;
 using Barrage.Collision;
 using Barrage.Physics;
-using Barrage.Item;
 using Barrage.Meshes;
 using AvatarBump.Logic;
 using Barrage.GameUtils.Game;
@@ -104,7 +103,7 @@ namespace AvatarBump.Template.Controls
             // skip the screen.
             if (Timer.DefaultTimer.TotalTime > startTimer + 1000)
             {
-                if (Input.Controls.Start() || Input.Controls.ButtonA() || Input.Controls.Back())
+                if (Barrage.Input.Controls.Start() || Barrage.Input.Controls.ButtonA() || Barrage.Input.Controls.Back())
                     if (at != null)
                         at();
             }

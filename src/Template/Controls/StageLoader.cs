@@ -8,7 +8,6 @@ using AvatarBump.Logic;
 using AvatarBump.Logic.Mode;
 using Barrage.Global;
 using Barrage.GameUtils.Game;
-using Barrage.Input.Controls;
 
 namespace AvatarBump.Template.Controls
 {

@@ -47,14 +47,14 @@ namespace AvatarBump.Template.Controls
 
             // Only arcade shows the best score, and it relies on the current config being a
             // SoloGameConfig.
-            if (GameManager.GameMode == AvatarBump.Logic.Mode.GameMode.Arcade)
+            if (GameManager.GameMode == AvatarBump.Logic.Mode.GameMode.ArcadeSolo)
             {
                 AvatarBump.Logic.Mode.Arcade.Solo.SoloGameConfig sgc = 
                     GameManager.CurrentConfig as AvatarBump.Logic.Mode.Arcade.Solo.SoloGameConfig;
                 uint rank;
                 // The rank is zero-based, so 1 is added for display. A rank of 0 shows as 1, and
                 // 1233 shows as 1,234.
-                GameHighscore gh = GameHighscoreManager.Instance.BestEntry(sgc.PlayerIndex, out rank) as GameHighscore;
+                GameHighscore gh = GameP2PScoreManager.Instance.BestEntry(sgc.PlayerIndex, out rank) as GameHighscore;
                 // With no best entry yet, arcade falls back to the same title and description as
                 // the other modes.
                 if (gh != null)

@@ -144,7 +144,7 @@ namespace AvatarBump.Logic.Mode.Arcade {
 			Stage.FinishStage();
 			// The cast requires every OnePlayer config to be a SoloGameConfig, otherwise it
 			// throws. A zero score is not recorded.
-			if (persistentData.ArcadeConfig.GameMode == GameMode.OnePlayer && scores.Score > 0) {
+			if (persistentData.ArcadeConfig.GameMode == GameMode.ArcadeSolo && scores.Score > 0) {
 				Solo.SoloGameConfig config = (Solo.SoloGameConfig)persistentData.ArcadeConfig;
 				Scores.GameP2PScoreManager.Instance.SetNewScore(config.PlayerIndex, scores.Score, CurrentLevel);
 			}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework.GamerServices;
 using Barrage.GameUtils.Logic;
-using AvatarBump.Items.SplitScreen;
 
 namespace AvatarBump.Logic.Mode.Versus
 {

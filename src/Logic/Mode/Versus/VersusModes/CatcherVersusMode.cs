@@ -3,7 +3,6 @@ using System.Linq;
 using Barrage.Language;
 using Microsoft.Xna.Framework;
 using Barrage.Script;
-using AvatarBump.Script.AI;
 using Barrage.GameUtils.Script.AI;
 
 namespace AvatarBump.Logic.Mode.Versus.VersusModes

@@ -28,7 +28,7 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
                     // pot with equal odds, e.g. with 4 pots and current index 1, draws 0,1,2 map
                     // to 0,2,3. A stage with a single pot gives Next(0), which returns 0.
                     int nextPotIndex = Barrage.Global.GameMath.Random.Next(versusData.Stage.Pots.Count - 1);
-                    if (nextPotIndex > currentPotIndex)
+                    if (nextPotIndex >= currentPotIndex)
                         nextPotIndex++;
                     currentRamboPot = versusData.Stage.Pots[nextPotIndex];
                     // The marked pot falling on its own loses a point and the mark moves elsewhere

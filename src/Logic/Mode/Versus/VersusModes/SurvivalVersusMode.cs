@@ -6,7 +6,6 @@ using Barrage.Meshes;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Barrage.Meshes.Text;
-using AvatarBump.Gameplay;
 
 namespace AvatarBump.Logic.Mode.Versus.VersusModes
 {

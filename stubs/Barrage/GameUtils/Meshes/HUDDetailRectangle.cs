@@ -1,0 +1,16 @@
+// Stand-in for the engine's Barrage.GameUtils.Meshes.HUDDetailRectangle: the inner detail panel of a
+// HUD box, of a given size. It draws nothing.
+using Microsoft.Xna.Framework;
+
+namespace Barrage.GameUtils.Meshes
+{
+    public class HUDDetailRectangle : Mesh
+    {
+        public Vector2 Size { get; private set; }
+
+        public HUDDetailRectangle(Vector2 size)
+        {
+            Size = size;
+        }
+    }
+}
