@@ -20,6 +20,7 @@ namespace AvatarBump.Tests
     /// The game's rules, joined as the loader and the stage section join them, with frames of
     /// 1/60 s: clock, physics step, game update.
     /// </summary>
+    [Collection("game")]
     public class LogicTests
     {
         public LogicTests()
