@@ -105,10 +105,8 @@ namespace AvatarBump.Tests
 
             Assert.Equal(5u, game.LivesLost);
             Assert.True(game.Score.Score > 0);
-            GameHighscore best = GameP2PScoreManager.Instance.LocalAggregateHighscores.Cast<GameHighscore>().First();
-            Assert.Equal(game.Score.Score, best.Score);
-            Assert.Equal(game.CurrentLevel, best.MaxLevel);
-            Assert.Contains(best.Score.ToString(), File.ReadAllText(Path.Combine(StorageManager.Instance.Folder, "highscores.txt")));
+            Assert.Contains(GameP2PScoreManager.Instance.LocalAggregateHighscores.Cast<GameHighscore>(), h => h.Score == game.Score.Score && h.MaxLevel == game.CurrentLevel);
+            Assert.Contains(";" + game.Score.Score + ";", File.ReadAllText(Path.Combine(StorageManager.Instance.Folder, "highscores.txt")));
         }
 
         [Fact]

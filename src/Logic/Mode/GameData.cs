@@ -55,8 +55,9 @@ namespace AvatarBump.Logic.Mode
 
     public virtual void FinishStage()
     {
-      if (OnStageFinished != null) OnStageFinished(this);
+      // The round is tallied first: the results shown on OnStageFinished read the series totals.
       persistentGameData.RoundEnded();
+      if (OnStageFinished != null) OnStageFinished(this);
     }
 
     public virtual void DisposeStage()

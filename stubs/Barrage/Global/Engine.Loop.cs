@@ -33,6 +33,8 @@ namespace Barrage.Global
         {
             Game = game;
             ConsoleScreen.Output = output;
+            GameMath.Random.Restart();
+            Timer.RestartClock();
             Gamepad.ResetAll();
             Barrage.Input.Controls.Reset();
 
@@ -97,6 +99,7 @@ namespace Barrage.Global
                     Buttons button = ButtonOf(command);
                     if (button != 0)
                     {
+                        Microsoft.Xna.Framework.GamerServices.Guide.RequestingPad = (PlayerIndex)pad;
                         Frame(pad, button);
                         if (!Game.Finished)
                             Frame(pad, 0);

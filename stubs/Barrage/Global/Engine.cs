@@ -10,11 +10,6 @@ namespace Barrage.Global
         public static Barrage.Content.ContentManager ContentManager { get; private set; } = new Barrage.Content.ContentManager();
         public static Barrage.Storage.StorageDevice GlobalStorageDevice { get; private set; } = new Barrage.Storage.StorageDevice();
 
-        /// <summary>
-        /// Where the console screen is written.
-        /// </summary>
-        public static System.IO.TextWriter Output { get; set; } = System.Console.Out;
-
         public static Vector2 BackBufferSize { get; private set; } = new Vector2(1280, 720);
         public static int BackBufferWidth { get { return (int)BackBufferSize.X; } }
         public static int BackBufferHeight { get { return (int)BackBufferSize.Y; } }

@@ -7,7 +7,23 @@ namespace Barrage.Global
 {
     public class RandomGenerator : Random
     {
-        public RandomGenerator(int seed) : base(seed) { }
+        private readonly int seed;
+        private Random inner;
+
+        public RandomGenerator(int seed)
+        {
+            this.seed = seed;
+            inner = new Random(seed);
+        }
+
+        // Starts the sequence again (the engine loop does at each run, so each run plays the same way).
+        internal void Restart() { inner = new Random(seed); }
+
+        public override int Next() { return inner.Next(); }
+        public override int Next(int maxValue) { return inner.Next(maxValue); }
+        public override int Next(int minValue, int maxValue) { return inner.Next(minValue, maxValue); }
+        public override double NextDouble() { return inner.NextDouble(); }
+        protected override double Sample() { return inner.NextDouble(); }
 
         public float NextFloat() { return (float)NextDouble(); }
         public float NextFloat(float max) { return NextFloat() * max; }

@@ -21,6 +21,15 @@ namespace Barrage.Global
             DefaultTimer.Clock();
         }
 
+        /// <summary>
+        /// Starts the engine's clock again from zero, as at power on.
+        /// </summary>
+        internal static void RestartClock()
+        {
+            clock = 0;
+            DefaultTimer.Reset();
+        }
+
         private long lastClock = Now;
         private bool paused;
 

@@ -130,7 +130,7 @@ namespace Barrage.GameUtils.Scores
             uint rank;
             SimpleHighscore best = BestEntry(player, out rank) as SimpleHighscore;
             if (best != null)
-                Barrage.Global.Engine.Output.WriteLine("[notify] " + NotifyMessage(best, rank));
+                Barrage.Global.ConsoleScreen.WriteLine("[notify] " + NotifyMessage(best, rank));
         }
     }
 }
