@@ -12,6 +12,7 @@ using AvatarBump.Scores;
 using Barrage.GameUtils.Storage;
 using Barrage.Global;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 namespace AvatarBump.Tests
@@ -107,6 +108,45 @@ namespace AvatarBump.Tests
             Assert.True(game.Score.Score > 0);
             Assert.Contains(GameP2PScoreManager.Instance.LocalAggregateHighscores.Cast<GameHighscore>(), h => h.Score == game.Score.Score && h.MaxLevel == game.CurrentLevel);
             Assert.Contains(";" + game.Score.Score + ";", File.ReadAllText(Path.Combine(StorageManager.Instance.Folder, "highscores.txt")));
+        }
+
+        [Fact]
+        public void ArcadePushScoresByLevelAndExtraLivesComeOnlyInTheFullVersion()
+        {
+            ArcadeGameData game = (ArcadeGameData)Start(new SoloGameConfig(PlayerIndex.One));
+            Pot player = game.Stage.Pots.First(p => p is PlayerPot), computer = game.Stage.Pots.First(p => p is IAPot);
+            // Computer pots that join a running stage come in from the rim once their respawn time is over.
+            Assert.False(computer.IsAlive);
+            Frames(game, 4);
+            computer.SetPosition(new Vector2(-5.2f, 0));
+            computer.Body.LinearVelocity = Vector2.Zero;
+            player.SetPosition(new Vector2(-4.0f, 0));
+            player.Body.LinearVelocity = new Vector2(-12, 0);
+            long before = game.Score.Score;
+            Frames(game, 0.5);
+            Assert.Equal(1u, game.IAPotsPushedOut);
+            Assert.InRange(game.Score.Score - before, 1000, 1100);
+
+            Frames(game, 30);
+            Assert.True(game.ExtraLifeItem.Released);
+
+            Guide.SimulateTrialMode = false;
+            try
+            {
+                game = (ArcadeGameData)Start(new SoloGameConfig(PlayerIndex.One));
+                Frames(game, 30);
+                Assert.False(game.ExtraLifeItem.Released);
+                uint lives = game.Lives;
+                player = game.Stage.Pots.First(p => p is PlayerPot);
+                player.SetPosition(game.ExtraLifeItem.Position);
+                Frames(game, 0.1);
+                Assert.Equal(lives + 1, game.Lives);
+                Assert.True(game.ExtraLifeItem.Released);
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+            }
         }
 
         [Fact]

@@ -95,35 +95,26 @@ namespace AvatarBump.Tests
         public void ExtrasOpensItsPagesAndHighScores()
         {
             // Five better scores by others push this pad's score to the second page.
-            GameHighscore[] made = Enumerable.Range(1, 5).Select(i => new GameHighscore("Rival" + i, 1000 + i, DateTime.Now, 2, true))
-                .Append(new GameHighscore("Guest1", 777, DateTime.Now, 1, true)).ToArray();
-            foreach (GameHighscore score in made)
-                GameP2PScoreManager.Instance.SetNewScore(score);
-            try
-            {
-                string screen = GameRun.Play(
-                    "down;down;down;down;a;a;a;look;b;" +            // How to play, page 2, back
-                    "down;down;a;a;look;b;" +                        // Credits, page 2, back
-                    "down;down;down;a;a;look;b;" +                   // Other games, item 2, back
-                    "down;a;look;a;left;look;left;x;look;y;b;b");   // High scores, views, X, Y
-                Assert.Contains("Page 2 / 8", screen);
-                Assert.Contains("== CreditsSection:", screen);
-                Assert.Contains("== OtherGamesSection:", screen);
-                Assert.Equal(5, Count(screen, "== ExtrasSection:"));
-                Assert.Contains("[High scores] High scores are shared", screen);
-                Assert.Contains("> View: < World >", screen);
-                Assert.Contains("> View: Local >", screen);
-                Assert.Contains("Page: < 2 / 2\n", screen);
-                Assert.Contains("6. Guest1", screen);
-                Assert.Contains("[notify]", screen);
-                Assert.EndsWith("== MainMenuSection:  ==\n", screen.Replace("\r\n", "\n"));
-                Assert.Contains("high_scores_warning=\"true\"", File.ReadAllText(Path.Combine(saves, "config.xml")));
-            }
-            finally
-            {
-                foreach (GameHighscore score in made)
-                    GameP2PScoreManager.Instance.LocalAggregateHighscores.Remove(score);
-            }
+            foreach (int i in Enumerable.Range(1, 5))
+                GameP2PScoreManager.Instance.SetNewScore(new GameHighscore("Rival" + i, 1000 + i, DateTime.Now, 2, true));
+            GameP2PScoreManager.Instance.SetNewScore(new GameHighscore("Guest1", 777, DateTime.Now, 1, true));
+            string screen = GameRun.Play(
+                "down;down;down;down;a;a;a;look;b;" +            // How to play, page 2, back
+                "down;down;a;a;look;b;" +                        // Credits, page 2, back
+                "down;down;down;a;a;look;b;" +                   // Other games, item 2, back
+                "down;a;look;a;left;look;left;x;look;y;b;b");   // High scores, views, X, Y
+            Assert.Contains("Page 2 / 8", screen);
+            Assert.Contains("== CreditsSection:", screen);
+            Assert.Contains("== OtherGamesSection:", screen);
+            Assert.Equal(5, Count(screen, "== ExtrasSection:"));
+            Assert.Contains("[High scores] High scores are shared", screen);
+            Assert.Contains("> View: < World >", screen);
+            Assert.Contains("> View: Local >", screen);
+            Assert.Contains("Page: < 2 / 2\n", screen);
+            Assert.Contains("6. Guest1", screen);
+            Assert.Contains("[notify]", screen);
+            Assert.EndsWith("== MainMenuSection:  ==\n", screen.Replace("\r\n", "\n"));
+            Assert.Contains("high_scores_warning=\"true\"", File.ReadAllText(Path.Combine(saves, "config.xml")));
         }
 
         [Fact]
