@@ -1,7 +1,8 @@
 // Stand-in for the engine's Barrage.GUI.Layout: a screen of controls (groups, group controls and
 // interactive controls), loaded by name from Content/Layouts/<name>.xml or built from a title and a
 // template. Update reads the pad: up/down move the focus, left/right change a selector, A interacts,
-// B cancels (the group first, then the layout); an open message or dialog takes the input first.
+// B cancels (the group first, then the layout); an open message or dialog takes A and B first, and a
+// dialog takes all input.
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -165,6 +166,17 @@ namespace Barrage.GUI
             }
         }
 
+        // Moves the group's focus with up/down (left/right in a horizontal group); true when vertical.
+        private static bool Navigate(Group group, ref PlayerIndex who)
+        {
+            bool vertical = GroupConfigurationManager.Config.GetConfig(group.Id).NavigateMode == GroupNavigateMode.Vertical;
+            if (Barrage.Input.Controls.Pressed(vertical ? Buttons.DPadUp : Buttons.DPadLeft, ref who) && group.MoveFocus(-1))
+                Barrage.Global.ConsoleScreen.WriteLine("> " + group.FocusedControl.DisplayText);
+            if (Barrage.Input.Controls.Pressed(vertical ? Buttons.DPadDown : Buttons.DPadRight, ref who) && group.MoveFocus(1))
+                Barrage.Global.ConsoleScreen.WriteLine("> " + group.FocusedControl.DisplayText);
+            return vertical;
+        }
+
         public void Update()
         {
             PlayerIndex who = PlayerIndex.One;
@@ -179,17 +191,16 @@ namespace Barrage.GUI
                     if (modal.Handler != null)
                         modal.Handler(yes ? DialogResult.Yes : DialogResult.No, who);
                 }
+                // A message only takes A and B: the focus beneath it still moves.
+                else if (!modals.Peek().IsDialog && FocusedGroup != null)
+                    Navigate(FocusedGroup, ref who);
                 return;
             }
 
             Group group = FocusedGroup;
             if (group != null)
             {
-                bool vertical = GroupConfigurationManager.Config.GetConfig(group.Id).NavigateMode == GroupNavigateMode.Vertical;
-                if (Barrage.Input.Controls.Pressed(vertical ? Buttons.DPadUp : Buttons.DPadLeft, ref who) && group.MoveFocus(-1))
-                    Barrage.Global.ConsoleScreen.WriteLine("> " + group.FocusedControl.DisplayText);
-                if (Barrage.Input.Controls.Pressed(vertical ? Buttons.DPadDown : Buttons.DPadRight, ref who) && group.MoveFocus(1))
-                    Barrage.Global.ConsoleScreen.WriteLine("> " + group.FocusedControl.DisplayText);
+                bool vertical = Navigate(group, ref who);
 
                 Selector selector = group.FocusedControl as Selector;
                 if (selector != null && vertical)
