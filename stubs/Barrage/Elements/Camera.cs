@@ -18,11 +18,6 @@ namespace Barrage.Elements
             get { return motion.Matrix; }
         }
 
-        public Matrix Projection
-        {
-            get { return projection; }
-        }
-
         public Vector4 ProjectPoint(Vector3 point)
         {
             return Vector4.Transform(new Vector4(point, 1), View * projection);

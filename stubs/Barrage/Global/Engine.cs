@@ -11,7 +11,6 @@ namespace Barrage.Global
         public static Barrage.Storage.StorageDevice GlobalStorageDevice { get; private set; } = new Barrage.Storage.StorageDevice();
 
         public static Vector2 BackBufferSize { get; private set; } = new Vector2(1280, 720);
-        public static int BackBufferWidth { get { return (int)BackBufferSize.X; } }
         public static int BackBufferHeight { get { return (int)BackBufferSize.Y; } }
         public static float AspectRatio { get { return BackBufferSize.X / BackBufferSize.Y; } }
 

@@ -7,8 +7,6 @@ namespace Microsoft.Xna.Framework.Net
     public class PacketWriter : BinaryWriter
     {
         public PacketWriter() : base(new MemoryStream()) { }
-
-        public byte[] GetBytes() { return ((MemoryStream)BaseStream).ToArray(); }
     }
 
     public class PacketReader : BinaryReader
