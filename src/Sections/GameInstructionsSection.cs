@@ -136,7 +136,7 @@ namespace AvatarBump.Sections
 
         private void Back()
         {
-            // Both cancel paths go back to the HowToPlay section.
+            // Both cancel paths go back to the Extras section.
             Engine.Game.NextGameSectionId = ExtendedGameState.Extras;
         }
 

@@ -8,6 +8,7 @@ using AvatarBump.Logic.Mode;
 using AvatarBump.Logic.Mode.Arcade;
 using AvatarBump.Logic.Mode.Arcade.Solo;
 using AvatarBump.Logic.Mode.Versus;
+using AvatarBump.Logic.Mode.Versus.VersusModes;
 using AvatarBump.Scores;
 using Barrage.GameUtils.Storage;
 using Barrage.Global;
@@ -56,9 +57,9 @@ namespace AvatarBump.Tests
             return game;
         }
 
-        internal static VersusGameData StartVersus(int duration)
+        internal static VersusGameData StartVersus(int duration, uint playList = 1)
         {
-            VersusGameConfig config = new VersusGameConfig { RoundDuration = duration, RoundCount = 1, PlayList = 1 };
+            VersusGameConfig config = new VersusGameConfig { RoundDuration = duration, RoundCount = 1, PlayList = playList };
             config.SetPlayers(new List<PlayerPotSelection> { new PlayerPotSelection(PlayerIndex.One, 0), new PlayerPotSelection(PlayerIndex.Two, 1) });
             return (VersusGameData)Start(config);
         }
@@ -108,6 +109,24 @@ namespace AvatarBump.Tests
             Assert.True(game.Score.Score > 0);
             Assert.Contains(GameP2PScoreManager.Instance.LocalAggregateHighscores.Cast<GameHighscore>(), h => h.Score == game.Score.Score && h.MaxLevel == game.CurrentLevel);
             Assert.Contains(";" + game.Score.Score + ";", File.ReadAllText(Path.Combine(StorageManager.Instance.Folder, "highscores.txt")));
+        }
+
+        [Fact]
+        public void RamboMarkLeavesAHolderThatFallsAlone()
+        {
+            VersusGameData game = StartVersus(60000, 9);
+            RamboVersusMode rambo = (RamboVersusMode)game.ModeData;
+            // Twice, so that the mark leaves each of the two pots once.
+            for (int fall = 0; fall < 2; fall++)
+            {
+                Pot holder = rambo.RamboPot;
+                holder.SetPosition(new Vector2(0, 6.5f));
+                Frames(game, 0.1);
+
+                Assert.False(holder.IsAlive);
+                Assert.NotSame(holder, rambo.RamboPot);
+                Assert.Equal(-1, game.Scores.GetScore(holder.Id));
+            }
         }
 
         [Fact]
