@@ -116,11 +116,11 @@ namespace AvatarBump.Tests
         {
             VersusGameData game = StartVersus(60000, 9);
             RamboVersusMode rambo = (RamboVersusMode)game.ModeData;
-            // Twice, so that the mark leaves each of the two pots once.
-            for (int fall = 0; fall < 2; fall++)
+            // Twice, so that the mark leaves each of the two pots once; they fall on opposite sides.
+            foreach (Vector2 off in new[] { new Vector2(0, 6.5f), new Vector2(0, -6.5f) })
             {
                 Pot holder = rambo.RamboPot;
-                holder.SetPosition(new Vector2(0, 6.5f));
+                holder.SetPosition(off);
                 Frames(game, 0.1);
 
                 Assert.False(holder.IsAlive);
