@@ -134,8 +134,10 @@ namespace AvatarBump.Tests
         {
             ArcadeGameData game = (ArcadeGameData)Start(new SoloGameConfig(PlayerIndex.One));
             Pot player = game.Stage.Pots.First(p => p is PlayerPot), computer = game.Stage.Pots.First(p => p is IAPot);
-            // Computer pots that join a running stage come in from the rim once their respawn time is over.
+            // Computer pots that join a running stage come in from the rim once their respawn time is
+            // over, and their arrival is no fall: so far only the survival points count.
             Assert.False(computer.IsAlive);
+            Assert.Equal(10 * (game.Stage.Timer.TotalTime / 200), game.Score.Score);
             Frames(game, 4);
             computer.SetPosition(new Vector2(-5.2f, 0));
             computer.Body.LinearVelocity = Vector2.Zero;
