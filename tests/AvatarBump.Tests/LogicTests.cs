@@ -130,7 +130,7 @@ namespace AvatarBump.Tests
         }
 
         [Fact]
-        public void ArcadePushScoresByLevelAndExtraLivesComeOnlyInTheFullVersion()
+        public void ArcadeLevelsBringPotsAndPointsAndExtraLivesComeOnlyInTheFullVersion()
         {
             ArcadeGameData game = (ArcadeGameData)Start(new SoloGameConfig(PlayerIndex.One));
             Pot player = game.Stage.Pots.First(p => p is PlayerPot), computer = game.Stage.Pots.First(p => p is IAPot);
@@ -150,6 +150,10 @@ namespace AvatarBump.Tests
 
             Frames(game, 30);
             Assert.True(game.ExtraLifeItem.Released);
+            // Level 2 comes at 45 s, and with it a third computer pot.
+            Frames(game, 12);
+            Assert.Equal(2u, game.CurrentLevel);
+            Assert.Equal(3, game.Stage.Pots.Count(p => p is IAPot));
 
             Guide.SimulateTrialMode = false;
             try
