@@ -4,6 +4,7 @@ using AvatarBump.Logic.Mode.Versus;
 using AvatarBump.Logic.Mode.Versus.VersusModes;
 using AvatarBump.Logic.Mode;
 using Microsoft.Xna.Framework;
+using Barrage.Global.Timing;
 using Barrage.Global;
 using AvatarBump.Logic;
 

@@ -6,13 +6,8 @@ namespace Barrage.Audios
 {
     public class PooledAudio : BaseAudio
     {
-        public SoundEffect SoundEffect { get; private set; }
-        public int Voices { get; private set; }
-
         public PooledAudio(SoundEffect soundEffect, int voices)
         {
-            SoundEffect = soundEffect;
-            Voices = voices;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Barrage.Elements
             get { return Matrix.Invert(View).Translation; }
         }
 
-        public Matrix View
+        private Matrix View
         {
             get { return motion.Matrix; }
         }

@@ -1,6 +1,6 @@
 // Stand-in for the engine's Barrage.Input.Gamepad: one of the four pads of the console pad. The engine
 // loop sets its buttons and left stick each frame from the pad commands; all four are connected.
-// Vibration is stored, nothing shakes.
+// Vibration does nothing.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -35,16 +35,12 @@ namespace Barrage.Input
 
         public Vector2 LeftStick { get; internal set; }
 
-        public bool Vibrating { get; private set; }
-
         public void vibrateFor(float leftMotor, float rightMotor, int milliseconds)
         {
-            Vibrating = VibrationEnabled;
         }
 
         public void StopVibration()
         {
-            Vibrating = false;
         }
 
         // True on the frame the button goes down.
@@ -66,7 +62,6 @@ namespace Barrage.Input
             {
                 pad.held = pad.previous = 0;
                 pad.LeftStick = Vector2.Zero;
-                pad.Vibrating = false;
             }
         }
     }

@@ -7,12 +7,10 @@ namespace Barrage.Meshes
 {
     public class Sized2DRectangleMesh : Mesh
     {
-        public Vector2 Size { get; set; }
         public Vector2 Offset { get; set; }
 
         public Sized2DRectangleMesh(Vector2 size, Texture2D texture)
         {
-            Size = size;
             FirstMaterial.Texture = texture;
         }
     }

@@ -1,7 +1,6 @@
 // Stand-in for the engine's Barrage.Render.RenderPass2D: a pass that would draw its source scenes
-// into a render target. It keeps its settings and sources; it draws nothing, and its render target
-// is a null placeholder.
-using System.Collections.Generic;
+// into a render target. It keeps its settings; it draws nothing, and its render target is a null
+// placeholder.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -9,9 +8,7 @@ namespace Barrage.Render
 {
     public class RenderPass2D
     {
-        public List<SceneRenderData> Sources { get; } = new List<SceneRenderData>();
         public RenderTarget2D RenderTarget { get; private set; }
-        public Vector2 Size { get; private set; }
         public bool MustClearColor { get; set; } = true;
         public bool MustClearDepth { get; set; } = true;
         public bool ZCull { get; set; } = true;
@@ -23,7 +20,6 @@ namespace Barrage.Render
 
         public RenderPass2D(Vector2 size)
         {
-            Size = size;
         }
 
         public static RenderTarget2D CreateRenderTarget()
@@ -43,17 +39,14 @@ namespace Barrage.Render
 
         public void addSource(Scene scene)
         {
-            Sources.Add(new SceneRenderData(scene, null));
         }
 
         public void addSource(SceneRenderData source)
         {
-            Sources.Add(source);
         }
 
         public void Clear()
         {
-            Sources.Clear();
         }
 
         public virtual void Render()

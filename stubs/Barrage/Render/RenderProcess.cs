@@ -1,13 +1,11 @@
 // Stand-in for the engine's Barrage.Render.RenderProcess: intermediate passes followed by a final
-// pass. It keeps them and draws nothing.
-using System.Collections.Generic;
+// pass. It keeps the final pass and draws nothing.
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Barrage.Render
 {
     public class RenderProcess
     {
-        public List<RenderPass2D> IntermediatePasses { get; } = new List<RenderPass2D>();
         public RenderPass2D FinalRenderPass { get; private set; }
 
         public RenderProcess()
@@ -37,7 +35,6 @@ namespace Barrage.Render
 
         public void addIntermediatePass(RenderPass2D pass)
         {
-            IntermediatePasses.Add(pass);
         }
 
         public virtual void Render()

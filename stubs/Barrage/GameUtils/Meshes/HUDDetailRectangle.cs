@@ -6,11 +6,8 @@ namespace Barrage.GameUtils.Meshes
 {
     public class HUDDetailRectangle : Mesh
     {
-        public Vector2 Size { get; private set; }
-
         public HUDDetailRectangle(Vector2 size)
         {
-            Size = size;
         }
     }
 }

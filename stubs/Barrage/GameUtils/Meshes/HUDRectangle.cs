@@ -6,11 +6,8 @@ namespace Barrage.GameUtils.Meshes
 {
     public class HUDRectangle : Mesh
     {
-        public Vector2 Size { get; private set; }
-
         public HUDRectangle(Vector2 size)
         {
-            Size = size;
         }
     }
 }

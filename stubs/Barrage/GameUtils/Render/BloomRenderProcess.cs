@@ -1,5 +1,5 @@
 // Stand-in for the engine's Barrage.GameUtils.Render.BloomRenderProcess: the bloom post-process.
-// It keeps its source and settings and draws nothing.
+// It keeps its settings and draws nothing.
 using Microsoft.Xna.Framework.Graphics;
 using Barrage.Render;
 
@@ -7,18 +7,15 @@ namespace Barrage.GameUtils.Render
 {
     public class BloomRenderProcess : RenderProcess
     {
-        public Texture2D Source { get; private set; }
         public float BloomMultiplier { get; set; }
         public float BloomThreshold { get; set; }
 
         public BloomRenderProcess(Texture2D source)
         {
-            Source = source;
         }
 
         public void SetSource(Texture2D source)
         {
-            Source = source;
         }
     }
 }

@@ -9,16 +9,12 @@ namespace Barrage.Global.Vertex
         public Vector3 Position;
         public Vector2 UV;
         public Vector3 Normal;
-        public Vector3 Tangent;
-        public Vector3 Binormal;
 
         public VertexNormalMap(Vector3 position, Vector2 uv, Vector3 normal, Vector3 tangent, Vector3 binormal)
         {
             Position = position;
             UV = uv;
             Normal = normal;
-            Tangent = tangent;
-            Binormal = binormal;
         }
     }
 

@@ -10,19 +10,14 @@ namespace Barrage.Meshes.Text
         public string Text { get; set; } = "";
         public Vector2 Offset { get; set; }
         public float Scale { get; set; } = 1;
-        public int MaxLength { get; private set; }
-        public TextDrawProperties DrawProperties { get; private set; }
-
         public TextMesh(BitmapFont font, TextDrawProperties drawProperties)
-            : this(font, drawProperties, 0)
+            : this(font)
         {
         }
 
         public TextMesh(BitmapFont font, TextDrawProperties drawProperties, int maxLength)
+            : this(font)
         {
-            Font = font;
-            DrawProperties = drawProperties;
-            MaxLength = maxLength;
         }
 
         protected TextMesh(BitmapFont font)
@@ -33,12 +28,9 @@ namespace Barrage.Meshes.Text
 
     public class TextBoxMesh : TextMesh
     {
-        public TextBoxDrawProperties BoxProperties { get; private set; }
-
         public TextBoxMesh(BitmapFont font, TextBoxDrawProperties boxProperties)
             : base(font)
         {
-            BoxProperties = boxProperties;
         }
     }
 }
