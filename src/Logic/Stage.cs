@@ -791,8 +791,8 @@ namespace AvatarBump.Logic
 				return;
 			}
 
-			//power up is already useless... (collision thrown two times)
-			if (p.Released)
+			//power up is already useless or taken before the next Update... (collision thrown two times)
+			if (p.Released || this.removePendingPowerUps.Contains(new KeyValuePair<PowerUp, bool>(p, true)))
 				return;
 
 			//power up is about to pop...

@@ -148,7 +148,7 @@ namespace AvatarBump.Sections
         {
             foreach (SignedInGamer gamer in Gamer.SignedInGamers)
             {
-                gamer.Presence.PresenceMode = GamerPresenceMode.SelectingSongs;
+                gamer.Presence.PresenceMode = GamerPresenceMode.TutorialMode;
             }
 
             base.MainLoop();

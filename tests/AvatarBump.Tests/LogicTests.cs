@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
+using AvatarBump.Items.Game;
+using AvatarBump.Items.Meshes;
 using AvatarBump.Logic;
 using AvatarBump.Logic.Mode;
 using AvatarBump.Logic.Mode.Arcade;
@@ -187,6 +190,62 @@ namespace AvatarBump.Tests
             Assert.Empty(game.Stage.PowerUps);
             Assert.True(other.IsFrozen);
             Assert.False(taker.IsFrozen);
+
+            // Two pots that reach one power-up before the next Update: only the first takes it.
+            game.Stage.SpawnPowerUp(PowerUpType.ExtraSpeed);
+            powerUp = game.Stage.PowerUps.Single();
+            game.Stage.GotPowerUp(powerUp, taker);
+            game.Stage.GotPowerUp(powerUp, other);
+            Assert.True(taker.IsExtraSpeed);
+            Assert.False(other.IsExtraSpeed);
+        }
+
+        [Fact]
+        public void ComputerPotsPushWithAFifthOfTheirForceAtFirst()
+        {
+            ArcadeGameData game = (ArcadeGameData)Start(new SoloGameConfig(PlayerIndex.One));
+            Pot player = game.Stage.Pots.First(p => p is PlayerPot), computer = game.Stage.Pots.First(p => p is IAPot);
+            Frames(game, 4);
+            player.SetPosition(Vector2.Zero);
+            player.Body.LinearVelocity = Vector2.Zero;
+            computer.SetPosition(new Vector2(-2, 0));
+            computer.Body.LinearVelocity = Vector2.Zero;
+            Frames(game, 0.1);
+            // At full force it would go about five times as fast.
+            Assert.InRange(computer.Speed.Length(), 0.01f, 0.5f);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static WeakReference DisposedParticles(Stage stage)
+        {
+            PotParticlesItem particles = new PotParticlesItem(stage, Color.White);
+            particles.Dispose();
+            return new WeakReference(particles);
+        }
+
+        [Fact]
+        public void DisposedParticlesAreLetGoByTheStageAndTheMode()
+        {
+            // Bomb, Tag, Catcher and Loot: each mode subscribes the particles to its own events.
+            foreach (uint playList in new uint[] { 5, 10, 6, 8 })
+            {
+                VersusGameData game = StartVersus(60000, playList);
+                WeakReference particles = DisposedParticles(game.Stage);
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                GC.Collect();
+                Assert.False(particles.IsAlive, game.ModeTitle);
+            }
+        }
+
+        [Fact]
+        public void GroundMarkersDrawOnlyWhatTheirBufferHolds()
+        {
+            GroundMarkerMesh markers = new GroundMarkerMesh(2);
+            for (int i = 0; i < 3; i++)
+                markers.AddMarker(Vector3.Zero, Color.White, 0, 1);
+            markers.Update();
+            Assert.Equal(4, markers.PrimitiveCount);
         }
 
         class CheckedHighscore : GameHighscore

@@ -1,8 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml;
+using AvatarBump.Template.Controls;
 using AvatarBump.Scores;
 using Microsoft.Xna.Framework;
+using Barrage.GUI;
 using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
@@ -127,6 +130,14 @@ namespace AvatarBump.Tests
             Assert.Contains("  Player2\n  Ready\n", screen);
             Assert.Contains("== LoadingSection:", screen);
             Assert.Contains("<POT gamertag=\"Player2\"", File.ReadAllText(Path.Combine(saves, "config.xml")));
+        }
+
+        [Fact]
+        public void PlayerSelectCreatorBuildsTheGamesPlayerSelect()
+        {
+            XmlDocument document = new XmlDocument();
+            document.LoadXml("<ABPlayerSelect id=\"Players\" />");
+            Assert.IsType<ABPlayerSelect>(PlayerSelectCreator.Instance.ParseXml(document.DocumentElement, new Layout("", "Game")));
         }
 
         [Fact]

@@ -244,6 +244,7 @@ namespace AvatarBump.Items.Game
 
                     stageFinished.Text = LanguageExtender.Translate("WORLD_RANKING_TITLE");
 
+                    gameOverNode.Visible = true;
                     scoreChartItem.Visible = false;
                     finishPlaceNode.Visible = true;
 

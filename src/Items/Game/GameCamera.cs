@@ -170,6 +170,9 @@ namespace AvatarBump.Items.Game {
         }
 
         public override void Dispose() {
+            Logic.Mode.Versus.VersusGameData versusData = Logic.Mode.GameManager.CurrentGame as Logic.Mode.Versus.VersusGameData;
+            if (versusData != null && versusData.ModeData is Logic.Mode.Versus.VersusModes.BombVersusMode)
+                ((Logic.Mode.Versus.VersusModes.BombVersusMode)versusData.ModeData).OnBombExploded -= OnBombExploded;
             instance = null;
             base.Dispose();
         }

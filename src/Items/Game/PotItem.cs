@@ -61,7 +61,6 @@ namespace AvatarBump.Items.Game
         public PotItem(Pot p)
         {
             pot = p;
-            // Only OnUsePower is detached in Dispose; the other handlers stay on the pot.
             p.OnUsePower += OnUsePower;
             p.OnFall += OnFall;
             p.OnCollision += OnCollision;
@@ -323,7 +322,12 @@ namespace AvatarBump.Items.Game
         public override void Dispose()
         {
             if (pot != null)
+            {
                 pot.OnUsePower -= OnUsePower;
+                pot.OnFall -= OnFall;
+                pot.OnCollision -= OnCollision;
+                pot.OnRespawn -= OnRespawn;
+            }
             pot = null;
             base.Dispose();
         }

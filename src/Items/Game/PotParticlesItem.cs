@@ -475,13 +475,31 @@ namespace AvatarBump.Items.Game {
                 stage.OnPotCollision -= OnPotCollision;
                 stage.OnPotFall -= OnPotFall;
                 stage.OnPowerUpSpawn -= OnPowerUpSpawn;
+                stage.OnPowerUpRemove -= OnPowerUpRemove;
+                stage.OnPowerUp -= OnPowerUp;
+                stage.OnDummyItemRemoved -= OnDummyItemRemoved;
+                stage.OnDummyItemAdded -= OnDummyItemAdded;
                 stage = null;
             }
-            // The "as" cast gives null outside arcade modes, so that unsubscription only happens
-            // when the arcade subscription could have been made.
+            // The "as" casts give null outside the modes that subscribed, so each unsubscription
+            // only happens when its subscription could have been made.
             ArcadeGameData arcadeData = GameManager.CurrentGame as ArcadeGameData;
             if(arcadeData != null) {
                 arcadeData.OnExtraLife -= OnExtraLife;
+            }
+            VersusGameData dataV = GameManager.CurrentGame as VersusGameData;
+            if(dataV != null) {
+                TagVersusMode tagData = dataV.ModeData as TagVersusMode;
+                if(tagData != null) tagData.OnPassTag -= OnPassTag;
+                CatcherVersusMode data2 = dataV.ModeData as CatcherVersusMode;
+                if(data2 != null) data2.OnGetPoints -= OnGetPoints;
+                LootVersusMode data3 = dataV.ModeData as LootVersusMode;
+                if(data3 != null) data3.OnGetPoints -= OnGetPoints;
+                BombVersusMode data4 = dataV.ModeData as BombVersusMode;
+                if(data4 != null) {
+                    data4.OnPassBomb -= OnPassBomb;
+                    data4.OnBombExploded -= OnExplodeBomb;
+                }
             }
             base.Dispose();
         }

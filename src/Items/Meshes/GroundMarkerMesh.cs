@@ -116,9 +116,8 @@ namespace AvatarBump.Items.Meshes
                   m.color, new Vector2(1, 1), Vector3.Up);
             
             }
-            // This uses markers.Count even when it exceeds maxMarkerCount, while the loop writes
-            // at most maxMarkerCount quads.
-            markerCount = markers.Count;
+            // The loop writes at most maxMarkerCount quads, so only those are drawn.
+            markerCount = System.Math.Min(markers.Count, maxMarkerCount);
 
             updateBoundingSphere();
 

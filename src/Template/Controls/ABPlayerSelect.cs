@@ -379,7 +379,7 @@ namespace AvatarBump.Template.Controls
 
         public Control ParseXml(XmlNode xn, Layout layout)
         {
-            Barrage.GUI.Controls.PlayerSelect control = new Barrage.GUI.Controls.PlayerSelect(layout);
+            ABPlayerSelect control = new ABPlayerSelect(layout);
             control.parseXml(xn);
             return control;
         }

@@ -66,6 +66,8 @@ namespace AvatarBump.Logic.Mode.Versus
         {
             indices.Clear();
             playerIds.Clear();
+            foreach (PotSelection ppt in potSelections)
+                ppt.Dispose();
             potSelections.Clear();
 
             foreach (PlayerPotSelection ppt in selections)

@@ -41,7 +41,7 @@ namespace Microsoft.Xna.Framework.GamerServices
     public enum GamerPresenceMode
     {
         None, AtMainMenu, BrowsingMenus, BrowsingMainMenu, ConfiguringSettings, InResults, LoadingStage,
-        Playing, SelectingSongs, ViewingLeaderboards, WaitingForPlayers, WatchingCredits,
+        Playing, TutorialMode, ViewingLeaderboards, WaitingForPlayers, WatchingCredits,
     }
 
     public class GamerPresence

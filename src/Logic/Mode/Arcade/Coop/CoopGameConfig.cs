@@ -55,6 +55,10 @@ namespace AvatarBump.Logic.Mode.Arcade.Coop
         {
             this.indices.Clear();
             this.playerIds.Clear();
+            foreach (PotSelection pot in this.potSelections)
+            {
+                pot.Dispose();
+            }
             this.potSelections.Clear();
 
             foreach (PlayerPotSelection selection in selections)
