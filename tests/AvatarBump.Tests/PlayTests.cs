@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using AvatarBump.Logic;
 using AvatarBump.Logic.Mode;
+using Microsoft.Xna.Framework.GamerServices;
 using Xunit;
 
 namespace AvatarBump.Tests
@@ -56,6 +57,18 @@ namespace AvatarBump.Tests
 
             string restart = GameRun.Play("a;look");
             Assert.Contains("  Your best score\n", restart);
+
+            // The full version ranks the new score: the first one kept is 1st.
+            GameRun.NewSaves();
+            Guide.SimulateTrialMode = false;
+            try
+            {
+                InOrder(GameRun.Play("a;" + StartRound + "stick 1 0;wait 30000;look"), "  World ranking\n", "  5\n  1st\n");
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+            }
         }
 
         [Fact]

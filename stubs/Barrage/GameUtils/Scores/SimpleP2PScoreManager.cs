@@ -64,7 +64,8 @@ namespace Barrage.GameUtils.Scores
 
         private void Insert(SimpleHighscore entry)
         {
-            int position = PositionForScore(entry.Score);
+            // After every entry as high or higher, so the older of two equal scores stays first.
+            int position = PositionForScore(entry.Score - 1);
             scores.Insert(position, entry);
             while (scores.Count > CAPACITY)
             {
@@ -81,12 +82,12 @@ namespace Barrage.GameUtils.Scores
         }
 
         /// <summary>
-        /// Zero-based place a new score would take: after every entry that is as high or higher.
+        /// Zero-based place of a score, kept or not: the number of entries that are higher.
         /// </summary>
         public int PositionForScore(long score)
         {
             int position = 0;
-            while (position < scores.Count && ((SimpleHighscore)scores[position]).Score >= score)
+            while (position < scores.Count && ((SimpleHighscore)scores[position]).Score > score)
                 position++;
             return position;
         }
