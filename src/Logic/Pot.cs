@@ -45,10 +45,10 @@ namespace AvatarBump.Logic {
 
 		protected PotState state;
 
-		private PowerHandler y;
-		private PotHandler z;
-		private PotHandler aa;
-		private PotCollisionHandler ab;
+		private PowerHandler onUsePower;
+		private PotHandler onFall;
+		private PotHandler onRespawn;
+		private PotCollisionHandler onCollision;
 
 		private PotSelection selection;
 		private long deathTime, respawnTime;
@@ -59,20 +59,20 @@ namespace AvatarBump.Logic {
 		public uint Id { get { return selection.Id; } }
 
 		public event PowerHandler OnUsePower {
-			add { y += value; }
-			remove { y -= value; }
+			add { onUsePower += value; }
+			remove { onUsePower -= value; }
 		}
 		public event PotHandler OnFall {
-			add { z += value; }
-			remove { z -= value; }
+			add { onFall += value; }
+			remove { onFall -= value; }
 		}
 		public event PotHandler OnRespawn {
-			add { aa += value; }
-			remove { aa -= value; }
+			add { onRespawn += value; }
+			remove { onRespawn -= value; }
 		}
 		public event PotCollisionHandler OnCollision {
-			add { ab += value; }
-			remove { ab -= value; }
+			add { onCollision += value; }
+			remove { onCollision -= value; }
 		}
 		public PotSelection PotSelection { get { return selection; } }
 
@@ -200,7 +200,7 @@ namespace AvatarBump.Logic {
 			lastTouchedPot = p;
 			lastTouchedPotTime = Stage.Timer.TotalTime;
 			Stage.PotCollision(this, p);
-			if (ab != null) ab(this, p);
+			if (onCollision != null) onCollision(this, p);
 		}
 
 		/// <summary>
@@ -282,7 +282,7 @@ namespace AvatarBump.Logic {
 			// The velocity is replaced outright with a dash of length 10 * factor.
 			Body.LinearVelocity = GameMath.VectorSetLength(direction, factor * 10f);
 			powerGauge = 0;
-			if (y != null) y(this, direction);
+			if (onUsePower != null) onUsePower(this, direction);
 			Stage.PotUsePower(this, direction);
 			return true;
 		}
@@ -411,7 +411,7 @@ namespace AvatarBump.Logic {
 				SetPosition(GameMath.VectorSetLength(Position, 6));
 				Body.LinearVelocity = Vector2.Zero;
 				deathAngle = GameMath.VectorAngle(Position);
-				if (invokeFallEvent && z != null) z(this);
+				if (invokeFallEvent && onFall != null) onFall(this);
 			}
 		}
 		private void Respawn() {
@@ -420,17 +420,17 @@ namespace AvatarBump.Logic {
 			Body.LinearVelocity = -GameMath.VectorSetLength(Position, 8);
 			state = PotState.Alive;
 			respawnTime = Stage.Timer.TotalTime;
-			if (aa != null) aa(this);
+			if (onRespawn != null) onRespawn(this);
 		}
 
 		public override void Dispose() {
 			// Handlers are cleared so no subscriber is reached or kept alive after disposal.
 			if (entityGeom != null) entityGeom.OnCollision -= OnGeomCollision;
 			selection = null;
-			y = null;
-			z = null;
-			aa = null;
-			ab = null;
+			onUsePower = null;
+			onFall = null;
+			onRespawn = null;
+			onCollision = null;
 			base.Dispose();
 		}
 	}

@@ -40,11 +40,11 @@ namespace AvatarBump.Meshes
             Barrage.Global.Vertex.VertexNormalMap[] v = Vertices;
             // Half the side length: the floor spans -7.2 to 7.2 on X and Z at height 0, with one
             // texture repeat over the whole square.
-            float UV = 7.2f;
-            v[0] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(-UV, 0, UV), new Vector2(0, 0), Vector3.Up, Vector3.Forward, Vector3.Left);
-            v[1] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(-UV, 0, -UV), new Vector2(0, 1), Vector3.Up, Vector3.Forward, Vector3.Left);
-            v[2] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(UV, 0, UV), new Vector2(1, 0), Vector3.Up, Vector3.Forward, Vector3.Left);
-            v[3] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(UV, 0, -UV), new Vector2(1, 1), Vector3.Up, Vector3.Forward, Vector3.Left);
+            float halfSize = 7.2f;
+            v[0] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(-halfSize, 0, halfSize), new Vector2(0, 0), Vector3.Up, Vector3.Forward, Vector3.Left);
+            v[1] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(-halfSize, 0, -halfSize), new Vector2(0, 1), Vector3.Up, Vector3.Forward, Vector3.Left);
+            v[2] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(halfSize, 0, halfSize), new Vector2(1, 0), Vector3.Up, Vector3.Forward, Vector3.Left);
+            v[3] = new Barrage.Global.Vertex.VertexNormalMap(new Vector3(halfSize, 0, -halfSize), new Vector2(1, 1), Vector3.Up, Vector3.Forward, Vector3.Left);
             // The bounding sphere is recomputed after the vertices are set, so culling uses the
             // final positions.
             updateBoundingSphere();

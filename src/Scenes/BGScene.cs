@@ -135,7 +135,7 @@ namespace AvatarBump.Scenes
 
             // A brief 10% pop: for the whole 175-unit slice out of every 20, about once per 3500
             // TotalTime units.
-            if (Timer.DefaultTimer.TotalTime / (long)175 % 20 == 0)
+            if (Timer.DefaultTimer.TotalTime / 175L % 20 == 0)
                 leftAvatarRectangleItem.Motion.Scale *= 1.1f;
 
             rightAvatarRectangleItem.Motion.Rotation =

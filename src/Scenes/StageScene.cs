@@ -117,7 +117,7 @@ namespace AvatarBump.Scenes
                 m.Shader = Barrage.Shaders.ShaderManager.Shaders["Background"];
                 // Normal map names are numbered per mesh, so the counter restarts at 0 for each
                 // mesh and counts up across its materials (N_0, N_1, ...).
-                int lmIndex = 0;
+                int normalMapIndex = 0;
                 foreach (Material mat in m.Materials)
                 {
                     mat.Ambient = Color.White;
@@ -127,7 +127,7 @@ namespace AvatarBump.Scenes
                     // The order of the textures on each material is fixed: lightmap first, then
                     // the numbered normal map, after any textures the mesh already carries.
                     mat.Textures.Add(TextureManager.LoadTexture(bgData.LightmapPath, true));
-                    mat.Textures.Add(TextureManager.LoadTexture(bgData.ModelFolder + "N_" + GameMath.IntToString(lmIndex++), true));
+                    mat.Textures.Add(TextureManager.LoadTexture(bgData.ModelFolder + "N_" + GameMath.IntToString(normalMapIndex++), true));
                 }
                 backgroundItem.addMesh(m);
             }
@@ -149,19 +149,15 @@ namespace AvatarBump.Scenes
                     switch (vgd.VersusMode)
                     {
                         case VersusGameMode.Fox:
-                            FoxVersusMode foxMode = vgd.ModeData as FoxVersusMode;
                             this.Add(new FoxMarkerItem());
                             break;
                         case VersusGameMode.Bomb:
-                            BombVersusMode bombMode = vgd.ModeData as BombVersusMode;
                             this.Add(new BombMarkerItem());
                             break;
                         case VersusGameMode.Tag:
-                            TagVersusMode tagMode = vgd.ModeData as TagVersusMode;
                             this.Add(new TagMarkerItem());
                             break;
                         case VersusGameMode.Rambo:
-                            RamboVersusMode ramboMode = vgd.ModeData as RamboVersusMode;
                             this.Add(new RamboMarkerItem());
                             break;
                     }
@@ -216,7 +212,7 @@ namespace AvatarBump.Scenes
                             // Coin sounds are pooled with 2 voices, so two pickups close together
                             // can overlap.
                             catcherAudio = new PooledAudio(SoundEffectManager.SoundEffects["Coin"], 2);
-                            catcherLooseAudio = new PooledAudio(SoundEffectManager.SoundEffects["CoinLost"], 2);
+                            catcherLoseAudio = new PooledAudio(SoundEffectManager.SoundEffects["CoinLost"], 2);
                             catcherMode.OnGetPoints += new CatcherVersusMode.CatcherHandler(catcherMode_OnGetPoints);
                             catcherMode.OnLosePoints += new CatcherVersusMode.CatcherHandler(catcherMode_OnLosePoints);
                             break;
@@ -236,7 +232,7 @@ namespace AvatarBump.Scenes
                             LootVersusMode lootMode = versusData.ModeData as LootVersusMode;
                             this.Add(new LootItem(stage));
                             catcherAudio = new PooledAudio(SoundEffectManager.SoundEffects["Coin"], 2);
-                            catcherLooseAudio = new PooledAudio(SoundEffectManager.SoundEffects["CoinLost"], 2);
+                            catcherLoseAudio = new PooledAudio(SoundEffectManager.SoundEffects["CoinLost"], 2);
                             // Loot shares the coin audio and the catcher handlers with Catcher
                             // mode.
                             lootMode.OnGetPoints += new LootVersusMode.LootHandler(catcherMode_OnGetPoints);
@@ -289,29 +285,29 @@ namespace AvatarBump.Scenes
         }
 
         PooledAudio catcherAudio;
-        PooledAudio catcherLooseAudio;
-        void catcherMode_OnGetPoints(Pot newTag)
+        PooledAudio catcherLoseAudio;
+        void catcherMode_OnGetPoints(Pot pot)
         {
             catcherAudio.Start();
         }
 
-        void catcherMode_OnLosePoints(Pot newTag)
+        void catcherMode_OnLosePoints(Pot pot)
         {
             // Stop before Start restarts the sound, so a quick second event replays it from the
             // beginning.
-            catcherLooseAudio.Stop();
-            catcherLooseAudio.Start();
+            catcherLoseAudio.Stop();
+            catcherLoseAudio.Start();
         }
 
         SimpleAudio foxTakeAudio;
         SimpleAudio foxLoseAudio;
 
-        void foxMode_OnPassFox(Pot newTag)
+        void foxMode_OnPassFox(Pot newFox)
         {
             foxTakeAudio.Start();
         }
 
-        void foxMode_OnFoxLost(Pot newTag)
+        void foxMode_OnFoxLost(Pot newFox)
         {
             foxLoseAudio.Start();
         }

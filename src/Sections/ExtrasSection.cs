@@ -11,11 +11,7 @@ namespace AvatarBump.Sections
 {
     class ExtrasSection : BGSection
     {
-        /// <summary>
-        /// The values assigned to NextGameSectionId below are Id values of other sections, in the
-        /// same numbering as this 8.
-        /// </summary>
-        public override int Id { get { return 8; } }
+        public override int Id { get { return ExtendedGameState.Extras; } }
 
         public const string HowToPlayButton = "MainMenuGroup/HowToPlay";
         public const string HighScoresButton = "MainMenuGroup/HighScores";
@@ -59,12 +55,9 @@ namespace AvatarBump.Sections
             Back();
         }
 
-        /// <summary>
-        /// Relies on Engine.Game being a BaseGame.
-        /// </summary>
         private void Back()
         {
-            (Engine.Game as BaseGame).GoToMainMenu();
+            Engine.Game.GoToMainMenu();
         }
 
         /// <summary>
@@ -72,7 +65,7 @@ namespace AvatarBump.Sections
         /// </summary>
         public void OtherGamesButtonClick(GroupControls.Button button, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 10;
+            Engine.Game.NextGameSectionId = ExtendedGameState.OtherGames;
         }
 
         /// <summary>
@@ -80,17 +73,17 @@ namespace AvatarBump.Sections
         /// </summary>
         public void HighScoresButtonClick(GroupControls.Button button, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 11;
+            Engine.Game.NextGameSectionId = ExtendedGameState.HighScores;
         }
 
         public void HowToPlayButtonClick(GroupControls.Button button, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 9;
+            Engine.Game.NextGameSectionId = ExtendedGameState.HowToPlay;
         }
 
         public void CreditsButtonClick(GroupControls.Button button, PlayerIndex whoPressed)
         {
-            Engine.Game.NextGameSectionId = 12;
+            Engine.Game.NextGameSectionId = ExtendedGameState.Credits;
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace AvatarBump.Sections
 
         private void OnLoadError()
         {
-            ((Barrage.GameUtils.Game.BaseGame)Barrage.Global.Engine.Game).GoToMainMenu();
+            Barrage.Global.Engine.Game.GoToMainMenu();
         }
 
         private void OnFinishLoad()

@@ -105,7 +105,7 @@ namespace AvatarBump.Sections
         void OnExitDialog(DialogResult result, PlayerIndex whoPressed)
         {
             if (result == DialogResult.Yes)
-                ((BaseGame)Barrage.Global.Engine.Game).FinishGame();
+                Barrage.Global.Engine.Game.FinishGame();
         }
 
         private void SoloButtonClick(Button button, Microsoft.Xna.Framework.PlayerIndex whoPressed)

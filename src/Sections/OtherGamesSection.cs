@@ -19,7 +19,7 @@ namespace AvatarBump.Sections
         {
             get
             {
-                return 10;
+                return ExtendedGameState.OtherGames;
             }
         }
 
@@ -82,8 +82,8 @@ namespace AvatarBump.Sections
 
         private void Back()
         {
-            // Back always goes to section id 8, wherever this screen was opened from.
-            Engine.Game.NextGameSectionId = 8;
+            // Back always goes to Extras, wherever this screen was opened from.
+            Engine.Game.NextGameSectionId = ExtendedGameState.Extras;
         }
 
         public override void MainLoop()

@@ -62,7 +62,7 @@ namespace AvatarBump.Sections
             {
                 // One 100x200 off-screen render target per controller slot, indexed by
                 // PlayerIndex.
-                RenderProcess rp = new RenderProcess(new RenderPass2D(new Vector2(100, 200)));
+                RenderProcess rp = new RenderProcess(new RenderPass2D(new Vector2(ABPlayerSelect.AVATAR_RECTANGLE_WIDTH, ABPlayerSelect.AVATAR_RECTANGLE_HEIGHT)));
                 // Cleared to magenta every frame before the avatar is drawn.
                 rp.FinalRenderPass.BackgroundColor = new Color(255, 0, 255);
                 rp.FinalRenderPass.MustClearColor = true;
@@ -185,7 +185,7 @@ namespace AvatarBump.Sections
 
         void Back()
         {
-            (Engine.Game as BaseGame).GoToMainMenu();
+            Engine.Game.GoToMainMenu();
         }
 
         public override void MainLoop()

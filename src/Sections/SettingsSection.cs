@@ -25,7 +25,7 @@ namespace AvatarBump.Sections
         #region ID
         public override int Id
         {
-            get { return 7; }
+            get { return ExtendedGameState.Settings; }
         }
         #endregion
 

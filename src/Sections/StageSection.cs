@@ -210,22 +210,22 @@ namespace AvatarBump.Sections
             bloom.SetSource(antialias.RenderTarget.GetTexture());
             AddRenderProcess(bloom);
 
-            RenderProcess processes = new RenderProcess();
+            RenderProcess process = new RenderProcess();
             // The final pass keeps colour and depth and turns Z culling off, so HUD, pause layout
             // and awards draw over the composed frame in this source order.
-            processes.FinalRenderPass.MustClearColor = false;
-            processes.FinalRenderPass.MustClearDepth = false;
-            processes.FinalRenderPass.ZCull = false;
-            processes.addSource(HUDScene);
-            processes.addSource(layoutScene);
-            processes.addSource(AwardsScene.Instance);
+            process.FinalRenderPass.MustClearColor = false;
+            process.FinalRenderPass.MustClearDepth = false;
+            process.FinalRenderPass.ZCull = false;
+            process.addSource(HUDScene);
+            process.addSource(layoutScene);
+            process.addSource(AwardsScene.Instance);
             // The reflection pass is an intermediate pass of this last process, and the final pass
             // takes the bloom output and the scene's background tint.
-            processes.addIntermediatePass(reflectionPass);
+            process.addIntermediatePass(reflectionPass);
             finalPP = new ANFinalPass(bloom.RenderTarget.GetTexture(), stage);
             finalPP.Color = scene.BackgroundData.TintColor;
-            processes.addIntermediatePass(finalPP);
-            AddRenderProcess(processes);
+            process.addIntermediatePass(finalPP);
+            AddRenderProcess(process);
         }
         #endregion
 

@@ -19,7 +19,7 @@ namespace AvatarBump.Sections
         {
             get
             {
-                return 15;
+                return ExtendedGameState.VersusResults;
             }
         }
 
@@ -39,14 +39,14 @@ namespace AvatarBump.Sections
             results = new ABVersusResults(Layout);
             results.OnAccepted += new ABVersusResultsAcceptedHandler(OnAccept);
 
-            // showTime is only written here in the code shown.
+            // showTime is written only here.
             showTime = Timer.DefaultTimer.TotalTime;
 
             for (int i = 0; i < results.Results.Count; i++)
             {
                 // Each result gets an offscreen 200x250 pass. Its texture is handed to the results
                 // control here, before initScenes attaches a scene to draw into it.
-                RenderProcess avatarRenderProcess = new RenderProcess(new RenderPass2D(new Vector2(200, 250)));
+                RenderProcess avatarRenderProcess = new RenderProcess(new RenderPass2D(new Vector2(ABVersusResults.AVATAR_RECTANGLE_WIDTH, ABVersusResults.AVATAR_RECTANGLE_HEIGHT)));
                 // The magenta clear colour fills the background of each avatar image.
                 avatarRenderProcess.FinalRenderPass.BackgroundColor = new Color(255, 0, 255);
                 avatarRenderProcess.FinalRenderPass.MustClearColor = true;
@@ -93,8 +93,8 @@ namespace AvatarBump.Sections
 
         public void OnAccept()
         {
-            // Section id 0 is what accepting the results switches to.
-            Engine.Game.NextGameSectionId = 0;
+            // Accepting the results goes back to the main menu.
+            Engine.Game.NextGameSectionId = (int)Barrage.GameState.MainMenu;
         }
 
         /// <summary>

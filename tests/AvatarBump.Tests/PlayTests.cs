@@ -10,7 +10,7 @@ using Xunit;
 namespace AvatarBump.Tests
 {
     /// <summary>
-    /// The play jobs, each driven through the console pad on the real game (issue 5).
+    /// The play jobs, each driven through the console pad on the real game.
     /// </summary>
     [Collection("game")]
     public class PlayTests

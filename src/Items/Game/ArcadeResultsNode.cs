@@ -306,7 +306,7 @@ namespace AvatarBump.Items.Game
             base.DoUpdate();
         }
 
-        public delegate void FinishConfirmation(AvatarBump.Scenes.HUDScene.EFinishAction retry);
+        public delegate void FinishConfirmation(AvatarBump.Scenes.HUDScene.EFinishAction action);
         /// <summary>
         /// Explicit accessors over a private delegate, which DoUpdate checks for null before
         /// calling so input is ignored when nobody is subscribed.

@@ -32,7 +32,7 @@ namespace AvatarBump.Items.Game
             mesh.FirstMaterial.Specular = Color.White;
             mesh.FirstMaterial.Ambient = Color.White;
             mesh.Shader = ShaderManager.Shaders["BaseNormalMap"];
-            mesh.FirstMaterial.Texture = (Texture2D)TextureManager.LoadTexture(bgData.BeltPath, true);
+            mesh.FirstMaterial.Texture = TextureManager.LoadTexture(bgData.BeltPath, true);
             // The normal-map shader reads a second texture slot; the slot is created when absent
             // so the index assignment below cannot go out of range.
             if (mesh.FirstMaterial.Textures.Count < 2)

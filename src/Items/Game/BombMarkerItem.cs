@@ -31,7 +31,7 @@ namespace AvatarBump.Items.Game
                 if (data.VersusMode == VersusGameMode.Bomb)
                 {
                     // Assumes ModeData is BombVersusMode whenever VersusMode is Bomb.
-                    BombVersusMode bombMode = (GameManager.CurrentGame as VersusGameData).ModeData as BombVersusMode;
+                    BombVersusMode bombMode = data.ModeData as BombVersusMode;
 
 
 

@@ -14,8 +14,7 @@ namespace AvatarBump.Items.Game
     {
         public FoxMarkerItem()
         {
-            PotMarkerMesh mesh = new PotMarkerMesh("Fox", 0.9f);
-            addMesh(mesh);
+            addMesh(new PotMarkerMesh("Fox", 0.9f));
         }
 
         protected override void DoUpdate()

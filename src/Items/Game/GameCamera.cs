@@ -24,7 +24,7 @@ namespace AvatarBump.Items.Game {
         float currentDistance;
 
         public void SetViewportSize(float aspectRatio) {
-            float fov = (float)(System.Math.PI / 4);
+            float fov = MathHelper.PiOver4;
             projection = Matrix.CreatePerspectiveFieldOfView(fov, aspectRatio, 0.1f, 10000);
         }
 
@@ -72,12 +72,12 @@ namespace AvatarBump.Items.Game {
                 Vector3 max = Vector3.Zero;
                 // The first collected position seeds both min and max so the box is not stretched
                 // to the origin.
-                bool first = false;
+                bool hasBounds = false;
                 for (int i = 0; i < stage.Pots.Count; i++) {
                     Logic.Pot current = stage.Pots[i];
                     Vector3 pos = current.WorldPosition;
-                    if (!first) {
-                        first = true;
+                    if (!hasBounds) {
+                        hasBounds = true;
                         min = max = pos;
                     } else {
                         min = Vector3.Min(min, pos);
@@ -87,8 +87,8 @@ namespace AvatarBump.Items.Game {
                 for (int i = 0; i < stage.DummyItems.Count; i++) {
                     Logic.DummyItem current = stage.DummyItems[i];
                     Vector3 pos = current.WorldPosition;
-                    if (!first) {
-                        first = true;
+                    if (!hasBounds) {
+                        hasBounds = true;
                         min = max = pos;
                     } else {
                         min = Vector3.Min(min, pos);
@@ -98,8 +98,8 @@ namespace AvatarBump.Items.Game {
                 for (int i = 0; i < stage.PowerUps.Count; i++) {
                     Logic.PowerUp current = stage.PowerUps[i];
                     Vector3 pos = current.WorldPosition;
-                    if (!first) {
-                        first = true;
+                    if (!hasBounds) {
+                        hasBounds = true;
                         min = max = pos;
                     } else {
                         min = Vector3.Min(min, pos);
@@ -122,12 +122,12 @@ namespace AvatarBump.Items.Game {
                 } else {
                     // Different damping factors are used when zooming out than when zooming in.
                     if (currentDistance < moveDistance)
-                        currentDistance = GameMath.Damping(currentDistance, moveDistance, 0.075f, (float)Timer.DefaultTimer.LastIntervalSeconds);
+                        currentDistance = GameMath.Damping(currentDistance, moveDistance, 0.075f, Timer.DefaultTimer.LastIntervalSeconds);
                     else
-                        currentDistance = GameMath.Damping(currentDistance, moveDistance, 0.2f, (float)Timer.DefaultTimer.LastIntervalSeconds);
+                        currentDistance = GameMath.Damping(currentDistance, moveDistance, 0.2f, Timer.DefaultTimer.LastIntervalSeconds);
                     // EARTHQUAKE_RADIUS is also used here as the damping factor for the look-at
                     // point.
-                    currentLookAtPoint = GameMath.Damping(currentLookAtPoint, center, EARTHQUAKE_RADIUS, (float)Timer.DefaultTimer.LastIntervalSeconds);
+                    currentLookAtPoint = GameMath.Damping(currentLookAtPoint, center, EARTHQUAKE_RADIUS, Timer.DefaultTimer.LastIntervalSeconds);
                 }
                 // The camera sits above and behind the look-at point and is offset sideways by a
                 // quarter of its X.

@@ -208,8 +208,8 @@ namespace AvatarBump.Items.Game {
 
                     // Arcade modes assume CurrentGame is ArcadeGameData. Any other type makes this
                     // cast throw during construction.
-                    ArcadeGameData data = (ArcadeGameData) GameManager.CurrentGame;
-                    data.OnExtraLife += OnExtraLife;
+                    ArcadeGameData arcadeData = (ArcadeGameData) GameManager.CurrentGame;
+                    arcadeData.OnExtraLife += OnExtraLife;
                     break;
                 case GameMode.Versus:
                     VersusGameData dataV = (VersusGameData) GameManager.CurrentGame;
@@ -251,8 +251,8 @@ namespace AvatarBump.Items.Game {
                             catcherItemPickedUpEmitter.Mesh.Shader = ShaderManager.Shaders["AlphaParticle"];
                             addElement(catcherItemPickedUpEmitter);
 
-                            CatcherVersusMode data2 = (CatcherVersusMode) dataV.ModeData;
-                            data2.OnGetPoints += OnGetPoints;
+                            CatcherVersusMode catcherData = (CatcherVersusMode) dataV.ModeData;
+                            catcherData.OnGetPoints += OnGetPoints;
                             break;
                         // Loot shares the catcher emitter and the OnGetPoints handler, so point
                         // pickups look the same in both modes.
@@ -272,8 +272,8 @@ namespace AvatarBump.Items.Game {
                             catcherItemPickedUpEmitter.Mesh.Shader = ShaderManager.Shaders["AlphaParticle"];
                             addElement(catcherItemPickedUpEmitter);
 
-                            LootVersusMode data3 = (LootVersusMode) dataV.ModeData;
-                            data3.OnGetPoints += OnGetPoints;
+                            LootVersusMode lootData = (LootVersusMode) dataV.ModeData;
+                            lootData.OnGetPoints += OnGetPoints;
                             break;
                         case VersusGameMode.Bomb:
                             bombPassedEmitter = new ParticleEmitter(TextureManager.Textures["Star"], 32);
@@ -309,9 +309,9 @@ namespace AvatarBump.Items.Game {
                             bombExplodedEmitter.randomSpeed = new Vector3(3, 1, 3);
                             addElement(bombExplodedEmitter);
 
-                            BombVersusMode data4 = (BombVersusMode) dataV.ModeData;
-                            data4.OnPassBomb += OnPassBomb;
-                            data4.OnBombExploded += OnExplodeBomb;
+                            BombVersusMode bombData = (BombVersusMode) dataV.ModeData;
+                            bombData.OnPassBomb += OnPassBomb;
+                            bombData.OnBombExploded += OnExplodeBomb;
                             break;
                     }
                     break;
@@ -491,14 +491,14 @@ namespace AvatarBump.Items.Game {
             if(dataV != null) {
                 TagVersusMode tagData = dataV.ModeData as TagVersusMode;
                 if(tagData != null) tagData.OnPassTag -= OnPassTag;
-                CatcherVersusMode data2 = dataV.ModeData as CatcherVersusMode;
-                if(data2 != null) data2.OnGetPoints -= OnGetPoints;
-                LootVersusMode data3 = dataV.ModeData as LootVersusMode;
-                if(data3 != null) data3.OnGetPoints -= OnGetPoints;
-                BombVersusMode data4 = dataV.ModeData as BombVersusMode;
-                if(data4 != null) {
-                    data4.OnPassBomb -= OnPassBomb;
-                    data4.OnBombExploded -= OnExplodeBomb;
+                CatcherVersusMode catcherData = dataV.ModeData as CatcherVersusMode;
+                if(catcherData != null) catcherData.OnGetPoints -= OnGetPoints;
+                LootVersusMode lootData = dataV.ModeData as LootVersusMode;
+                if(lootData != null) lootData.OnGetPoints -= OnGetPoints;
+                BombVersusMode bombData = dataV.ModeData as BombVersusMode;
+                if(bombData != null) {
+                    bombData.OnPassBomb -= OnPassBomb;
+                    bombData.OnBombExploded -= OnExplodeBomb;
                 }
             }
             base.Dispose();

@@ -68,11 +68,11 @@ namespace AvatarBump.Items.Game
         }
 
 
-        Motion temporalMotion = new Motion();
+        Motion tempMotion = new Motion();
         public override void Render(Motion motion)
         {
             // Instances are positioned relative to the motion passed into Render.
-            temporalMotion.Parent = motion;
+            tempMotion.Parent = motion;
 
             foreach (InstancedMesh pMesh in powerUpMeshes)
             {
@@ -83,27 +83,23 @@ namespace AvatarBump.Items.Game
 
             foreach (PowerUpData powUp in powerUpData)
             {
-                Matrix mat = powUp.matrix;
-
-                temporalMotion.Matrix = mat;
+                tempMotion.Matrix = powUp.matrix;
 
 
                 // Updates the motion from the stored matrix before the wobble rotation and scale
                 // overwrite those parts.
-                temporalMotion.Update();
+                tempMotion.Update();
 
 
                 // The yaw wobble swings between -0.2 and +0.2 radians, while the scale pulses
                 // between 0.9 and 1.1.
                 float val = 0.2f * (float)Math.Sin( Timer.DefaultTimer.TotalTimeSeconds * 4f + powUp.timeOffset);
 
-                temporalMotion.Rotation = Quaternion.CreateFromYawPitchRoll(val , 0f, 0f);
+                tempMotion.Rotation = Quaternion.CreateFromYawPitchRoll(val , 0f, 0f);
 
 
-                temporalMotion.Scale = new Vector3(1.0f + 0.1f * (float)Math.Sin(Timer.DefaultTimer.TotalTimeSeconds * 2.5f + powUp.timeOffset));
-                InstancedMesh m = powerUpMeshes[powUp.modelIndex];
-
-                m.AddInstance(temporalMotion, true);
+                tempMotion.Scale = new Vector3(1.0f + 0.1f * (float)Math.Sin(Timer.DefaultTimer.TotalTimeSeconds * 2.5f + powUp.timeOffset));
+                powerUpMeshes[powUp.modelIndex].AddInstance(tempMotion, true);
             }
 
             foreach (InstancedMesh pMesh in powerUpMeshes)

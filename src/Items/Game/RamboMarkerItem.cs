@@ -33,7 +33,7 @@ namespace AvatarBump.Items.Game
 
                 if (data.VersusMode == VersusGameMode.Rambo)
                 {
-                    RamboVersusMode ramboMode = (GameManager.CurrentGame as VersusGameData).ModeData as RamboVersusMode;
+                    RamboVersusMode ramboMode = data.ModeData as RamboVersusMode;
 
 
 

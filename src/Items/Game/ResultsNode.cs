@@ -35,7 +35,7 @@ namespace AvatarBump.Items.Game
         /// Receives the player's choice; Exit comes from B, Continue from A once the totals have
         /// been on screen for over a second.
         /// </summary>
-        public delegate void FinishConfirmation(HUDScene.EFinishAction retry);
+        public delegate void FinishConfirmation(HUDScene.EFinishAction action);
 
         ButtonInstructionsNode roundButtonsText;
         ButtonInstructionsNode totalButtonsText;

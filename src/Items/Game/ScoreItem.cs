@@ -101,19 +101,19 @@ namespace AvatarBump.Items.Game
 
 
 
-                float iOpacity = 1;
+                float targetOpacity = 1;
                 
                 
                 // The panel fades out when the stage is not playable, and dims to 45% when the
                 // game camera reports it overlaps the 256x140 panel area.
                 if (!stage.IsInPlayableState)
-                    iOpacity = 0;
+                    targetOpacity = 0;
                 else
                     if (GameCamera.Instance != null && GameCamera.Instance.CheckGUICollision(new Vector2(Motion.Translation.X, Motion.Translation.Y), new Vector2(256, 140), Scene.CurrentInstance.Camera))
-                        iOpacity = 0.45f;
+                        targetOpacity = 0.45f;
 
                 // Eases toward the target opacity each update instead of jumping to it.
-                opacity = GameMath.Damping(opacity, iOpacity, 0.8f);
+                opacity = GameMath.Damping(opacity, targetOpacity, 0.8f);
                 borderRectangle.FirstMaterial.Diffuse = new Color(borderRectangle.FirstMaterial.Diffuse, opacity);
                 scoreText.FirstMaterial.Diffuse = new Color(scoreText.FirstMaterial.Diffuse, opacity);
                 gamerPicture.FirstMaterial.Diffuse = new Color(gamerPicture.FirstMaterial.Diffuse, opacity);

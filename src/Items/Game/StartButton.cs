@@ -33,8 +33,8 @@ namespace AvatarBump.Items.Game {
             addElement(node);
 
             Item item = new Item();
-            // Background spans the pseudo back buffer width and a fixed height of 720.
-            Sized2DRectangleMesh bg = new Sized2DRectangleMesh(new Vector2(Camera2D.PseudoBackBufferWidth, 720), TextureManager.Textures["GUI/GameModeInfo"]);
+            // Background spans the pseudo back buffer.
+            Sized2DRectangleMesh bg = new Sized2DRectangleMesh(Camera2D.PseudoBackBufferSize, TextureManager.Textures["GUI/GameModeInfo"]);
             item.addMesh(bg);
 
             TextMesh titleText = new TextMesh(Template.ExtendedGameTemplate.HUDFont,

@@ -49,22 +49,22 @@ namespace AvatarBump.Items.Game
 
         protected override void DoUpdate()
         {
-            int lastSeconds = 0;
+            int seconds = 0;
 
             if (GameManager.CurrentGame.IsTimed)
             {
                 long timeLeft = GameManager.CurrentGame.TimeLeft;
                 // Rounds up so the display shows 1 until the time is fully gone, e.g. 1 ms left
                 // shows 00:01 and 1000 ms also shows 00:01.
-                lastSeconds = (int)((timeLeft + 999) / 1000);
+                seconds = (int)((timeLeft + 999) / 1000);
 
                 // Ticks once per displayed second change, only from 10 seconds down.
-                if (lastSeconds != this.lastSeconds && lastSeconds <= 10)
+                if (seconds != this.lastSeconds && seconds <= 10)
                 {
                     this.clockTick.Start();
                 }
 
-                if (lastSeconds <= 10)
+                if (seconds <= 10)
                 {
                     // Flips colour every 500 ms, e.g. 4600 ms gives 9 (odd, red) and 4400 ms gives
                     // 8 (even, white).
@@ -77,14 +77,14 @@ namespace AvatarBump.Items.Game
             }
             else
             {
-                lastSeconds = (int)((GameManager.CurrentGame.Stage.Timer.TotalTime + 999) / 1000);
+                seconds = (int)((GameManager.CurrentGame.Stage.Timer.TotalTime + 999) / 1000);
             }
 
             // Text is rebuilt only when the second changes, so formatting does not run every
             // frame.
-            if (lastSeconds != this.lastSeconds)
+            if (seconds != this.lastSeconds)
             {
-                this.lastSeconds = lastSeconds;
+                this.lastSeconds = seconds;
                 this.timeleftText.Text = string.Format("{0:00}:{1:00}", this.lastSeconds / 60, this.lastSeconds % 60);
             }
 

@@ -27,7 +27,7 @@ namespace AvatarBump.Items.Meshes
       initMesh(6 * maxGaugeCount);
 
       var material = new Material();
-      material.Texture = (Texture)TextureManager.Textures["PowerGauge"];
+      material.Texture = TextureManager.Textures["PowerGauge"];
       materials.Add(material);
       shader = ShaderManager.Shaders["PowerGauge"];
     }

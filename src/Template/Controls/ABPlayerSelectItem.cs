@@ -61,7 +61,7 @@ namespace AvatarBump.Template.Controls
 
             // Prepare avatar mesh
             
-            avatarMesh = new Sized2DRectangleMesh(new Vector2(100.0f, 200.0f), playerSelect.getAvatarTexture(playerIndex));
+            avatarMesh = new Sized2DRectangleMesh(new Vector2(ABPlayerSelect.AVATAR_RECTANGLE_WIDTH, ABPlayerSelect.AVATAR_RECTANGLE_HEIGHT), playerSelect.getAvatarTexture(playerIndex));
             avatarMesh.Offset = new Vector2(AVATAR_X, AVATAR_Y);
             avatarMesh.Shader = ShaderManager.Shaders["BGAvatar"];
             addMesh(avatarMesh);

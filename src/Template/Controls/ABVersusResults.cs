@@ -41,11 +41,11 @@ namespace AvatarBump.Template.Controls
 
         public const string Type = "VersusResults";
 
-        private ABVersusResultsAcceptedHandler at;
+        private ABVersusResultsAcceptedHandler onAccepted;
         public event ABVersusResultsAcceptedHandler OnAccepted
         {
-            add { at += value; }
-            remove { at -= value; }
+            add { onAccepted += value; }
+            remove { onAccepted -= value; }
         }
 
         public override string ControlType
@@ -104,8 +104,8 @@ namespace AvatarBump.Template.Controls
             if (Timer.DefaultTimer.TotalTime > startTimer + 1000)
             {
                 if (Barrage.Input.Controls.Start() || Barrage.Input.Controls.ButtonA() || Barrage.Input.Controls.Back())
-                    if (at != null)
-                        at();
+                    if (onAccepted != null)
+                        onAccepted();
             }
         }
     }

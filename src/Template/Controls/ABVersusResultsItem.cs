@@ -76,7 +76,7 @@ namespace AvatarBump.Template.Controls
             score.Diffuse = ExtendedGameTemplate.LightGreen;
             addMesh(score);
 
-            avatarMesh = new Sized2DRectangleMesh(new Vector2(200, 250), results.avatarTexture);
+            avatarMesh = new Sized2DRectangleMesh(new Vector2(ABVersusResults.AVATAR_RECTANGLE_WIDTH, ABVersusResults.AVATAR_RECTANGLE_HEIGHT), results.avatarTexture);
             avatarMesh.Offset = new Vector2(AVATAR_X, AVATAR_Y);
             avatarMesh.Shader = ShaderManager.Shaders["BGAvatar"];
 

@@ -20,7 +20,7 @@ using Barrage.Items;
 namespace AvatarBump.Template.Controls
 {
   /// <summary>
-  /// Shows five high-score rows for the level and page picked in the selector. The rows are rebuilt
+  /// Shows five high-score rows for the view and page picked in the selector. The rows are rebuilt
   /// only when either of them changes.
   /// </summary>
   class HighScoresNode: Node, GroupControlElement
@@ -81,22 +81,22 @@ namespace AvatarBump.Template.Controls
 
     protected override void DoUpdate()
     {
-      int levelNumber = selector.CurrentOption;
+      int currentOption = selector.CurrentOption;
       int currentPage = selector.CurrentPage;
       // lastOption and lastPage start at -2 and -1, so the first update fills the table unless the
       // selector reports exactly those values.
-      if (levelNumber != lastOption || currentPage != lastPage)
+      if (currentOption != lastOption || currentPage != lastPage)
       {
-        UpdateData(levelNumber);
+        UpdateData(currentOption);
       }
 
       lastPage = currentPage;
-      lastOption = levelNumber;
+      lastOption = currentOption;
 
       base.DoUpdate();
     }
 
-    private void UpdateData(int levelNumber)
+    private void UpdateData(int currentOption)
     {
       // At most five entries are shown. A shorter list leaves the remaining rows blank.
       List<GameHighscore> highscores = selector.GetEntries();

@@ -64,7 +64,7 @@ namespace AvatarBump.Template.Controls
         /// </summary>
         protected override void Load()
         {
-            ((BaseGame)Engine.Game).WaitForPreloadFinish();
+            Engine.Game.WaitForPreloadFinish();
             stage = GameManager.CurrentGame.LoadStage();
             section = new StageSection(stage);
             section.InitScenes();

@@ -41,7 +41,7 @@ namespace AvatarBump.Template.Controls
             topInformation.FirstMaterial.Diffuse = GameTemplate.DialogTitleColor;
             topInfo.addMesh(topInformation);
 
-            TextBoxMesh topInformation2 = new TextBoxMesh(GameTemplate.StandardFont,
+            TextBoxMesh topDescription = new TextBoxMesh(GameTemplate.StandardFont,
                 new TextBoxDrawProperties(HorizontalAlignment.Left, new Vector2(380, 165), 1, VerticalAlignment.Center,
                 new Vector2(0, -10)));
 
@@ -73,7 +73,7 @@ namespace AvatarBump.Template.Controls
                         rankString = GameMath.UIntToString(rank + 1, "#,0");
                     }
 
-                    topInformation2.Text = string.Format(LanguageExtender.Translate("BEST_SCORE: {0}"), 
+                    topDescription.Text = string.Format(LanguageExtender.Translate("BEST_SCORE: {0}"), 
                         gh.Score.ToString("#,0")) + "\n" + 
                         string.Format(LanguageExtender.Translate("LEVEL: {0}"), gh.MaxLevel) + "\n" + 
                         string.Format(LanguageExtender.Translate("WORLD_RANKING: {0}"), rankString);
@@ -81,16 +81,16 @@ namespace AvatarBump.Template.Controls
                 else
                 {
                     topInformation.Text = GameManager.CurrentGame.ModeTitle;
-                    topInformation2.Text = GameManager.CurrentGame.ModeShortDescription;
+                    topDescription.Text = GameManager.CurrentGame.ModeShortDescription;
                 }
             }
             else
             {
                 topInformation.Text = GameManager.CurrentGame.ModeTitle;
-                topInformation2.Text = GameManager.CurrentGame.ModeShortDescription;
+                topDescription.Text = GameManager.CurrentGame.ModeShortDescription;
             }
 
-            topInfo.addMesh(topInformation2);
+            topInfo.addMesh(topDescription);
 
             this.addElement(topInfo);
 

@@ -11,7 +11,7 @@ namespace AvatarBump.Logic.Mode.Arcade {
 
 		protected ArcadePersistentGameData persistentData;
 		private uint livesLeft = 4;
-		private ExtraLifeHandler ae;
+		private ExtraLifeHandler onExtraLife;
 
 		public ArcadeGameData(ArcadePersistentGameData persistentData)
 			: base(persistentData)
@@ -24,8 +24,8 @@ namespace AvatarBump.Logic.Mode.Arcade {
 		private List<IAPotSelection> iaPotsCreated = new List<IAPotSelection>(10);
 		private SingleScoreManager scores;
 		public event ExtraLifeHandler OnExtraLife {
-			add { ae += value; }
-			remove { ae -= value; }
+			add { onExtraLife += value; }
+			remove { onExtraLife -= value; }
 		}
 
 		public override bool IsTimed { get { return false; } }
@@ -71,7 +71,7 @@ namespace AvatarBump.Logic.Mode.Arcade {
 			// The next appearance is measured from pick-up time and uses the same shortened
 			// interval.
 			nextExtraLifeAppearance = Stage.Timer.TotalTime + GameGlobals.Arcade_ExtraLifeInterval - GameGlobals.Arcade_ExtraLifeIntervalPerPlayer * (persistentData.ArcadeConfig.PotSelections.Count - 1);
-			if (ae != null) ae(pot, dummy);
+			if (onExtraLife != null) onExtraLife(pot, dummy);
 			Stage.RemoveDummyItem(extraLifeItem, true);
 		}
 
