@@ -179,7 +179,7 @@ namespace AvatarBump.Logic
             // Load list of backgrounds.
             backgrounds = new List<BackgroundData>();
             // Loads "Models/Backgrounds/Backgrounds" from the content pipeline.
-            XmlSource xsSource = (XmlSource)Engine.ContentManager.Load<XmlSource>(
+            XmlSource xsSource = Engine.ContentManager.Load<XmlSource>(
                 "Models/" + BACKGROUNDS_DIR + BACKGROUNDS_FILE);
             XmlDocument xd = new XmlDocument();
             xd.LoadXml(xsSource.XmlCode);

@@ -12,7 +12,7 @@ namespace AvatarBump.Logic
     /// </summary>
     class DummyItem : ReusableEntity
     {
-        public DummyItem() : base(0.35f, 1) { }
+        public DummyItem() : base(GameGlobals.DummyRadius, GameGlobals.DummyMass) { }
 
         public new bool Init(Stage stage, Vector2 position)
         {

@@ -148,7 +148,7 @@ namespace AvatarBump.Logic
         /// These fields are static but not const, so they can be changed at run time. Round length
         /// ranges from 60000 to 180000 ms in 30000 ms steps.
         /// </summary>
-        public static int RoundDuration_Min = (int)(60 * 1000), RoundDuration_Max = 180*1000, RoundDuration_Interval = 30*1000;
+        public static int RoundDuration_Min = 60 * 1000, RoundDuration_Max = 180*1000, RoundDuration_Interval = 30*1000;
 
     }
 }

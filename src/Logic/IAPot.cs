@@ -29,7 +29,6 @@ namespace AvatarBump.Logic
         {
             if (Stage.IsInPlayableState)
             {
-                IAPotSelection ips= PotSelection as IAPotSelection;
                 Vector2 direction = Vector2.Zero
 
                     , speed = this.Speed;
@@ -81,7 +80,7 @@ namespace AvatarBump.Logic
                         // is 0; compared against speed scaled by 1/15.
                         f= GameMath.Interpolate(0.5f, 0, (length/ 3.0f) );
 
-                        if(d * spdLength < f* 15)
+                        if(d * spdLength < f* GameGlobals.PotMaxSpeed)
                             toClosestPot *= -1;
                         else
                             toClosestPot *= 1;
@@ -89,7 +88,7 @@ namespace AvatarBump.Logic
 
                     // Subtracting a share of the current speed damps overshoot; at a speed of 15
                     // the whole 0.75 of the unit heading is removed.
-                    Vector2 cur = -speed* 0.75f* (spdLength/ 15) + toClosestPot;
+                    Vector2 cur = -speed* 0.75f* (spdLength/ GameGlobals.PotMaxSpeed) + toClosestPot;
 
                     if (length > 0)
                     {
@@ -102,18 +101,18 @@ namespace AvatarBump.Logic
                     direction.Normalize();
 
 
-                Vector2 listen = this.Position;
-                float l = listen.Length();
+                Vector2 outward = this.Position;
+                float l = outward.Length();
 
                 if (l > 0)
                 {
-                    listen.Normalize();
-                    float arena= 5.75f- l;
+                    outward.Normalize();
+                    float distanceToEdge= GameGlobals.ArenaFallRadius- l;
 
                     // Edge push: the pull toward the centre is 0 until the pot is 35% of the way
                     // out, then grows by 2.5 per unit of that fraction, capped at 2. Example at
                     // radius 5.75: (1 - 0 - 0.35) * 2.5 = 1.625.
-                    direction -= listen* GameMath.Clamp(0, 2, ( 1- arena / 5.75f- .35f)* 2.5f );
+                    direction -= outward* GameMath.Clamp(0, 2, ( 1- distanceToEdge / GameGlobals.ArenaFallRadius- .35f)* 2.5f );
                 }
 
                 if (direction.LengthSquared() > 0)
@@ -121,10 +120,10 @@ namespace AvatarBump.Logic
 
                 // Ramps from 0 to 1 over 90 seconds alive; later moves and boosts grow stronger
                 // with it.
-                float alphaTimeAlive =  (float)Math.Max(0, ( Stage.Timer.TotalTime - spawnTime) / 1000f/ 90f);
+                float alphaTimeAlive =  Math.Max(0, ( Stage.Timer.TotalTime - spawnTime) / 1000f/ GameGlobals.IA_DifficultyFactorInterval);
                 // The boost is only used after 90 seconds alive and only while heading inward, so
                 // it never throws the bot out of the arena.
-                if (CanUsePower && alphaTimeAlive >= 1 && Vector2.Dot(direction, listen) < 0)
+                if (CanUsePower && alphaTimeAlive >= 1 && Vector2.Dot(direction, outward) < 0)
 	            {
 	                if (closestPot == null || closestPot.TimeAlive > 500/*You must separate both pots at least 0.5 second*/)
 	                    UsePower(direction, GameMath.Clamp(0.2f, 0.6f, alphaTimeAlive));

@@ -63,7 +63,7 @@ namespace AvatarBump.Logic
             float relativeSpeed = Speed.Length() + p.Speed.Length();
             bool strong = relativeSpeed >= 18.75f;
 
-            Gamepad.Instance(owner).vibrateFor(relativeSpeed >= 18.75f ? 0.5f : 0.4f, strong ? 0.8f : 0.6f, 250);
+            Gamepad.Instance(owner).vibrateFor(strong ? 0.5f : 0.4f, strong ? 0.8f : 0.6f, 250);
 
             base.PotCollision(p);
         }

@@ -80,14 +80,14 @@ namespace AvatarBump.Logic {
 		/// Starting values equal minus each duration, so start + duration is 0 and no effect is
 		/// active at time 0.
 		/// </summary>
-		private long extraSpeed = -10000;
-		private long freeze = -3500;
-		private long freezePowerGauge = -12000;
-		private long extraWeight = -10000;
-		private long fastPowerGauge = -10000;
-		private long lifeGuard = -10000;
+		private long extraSpeed = -GameGlobals.SpeedUp_Duration;
+		private long freeze = -GameGlobals.Freeze_Duration;
+		private long freezePowerGauge = -GameGlobals.FreezePowerGauge_Duration;
+		private long extraWeight = -GameGlobals.ExtraWeight_Duration;
+		private long fastPowerGauge = -GameGlobals.FastPowerGauge_Duration;
+		private long lifeGuard = -GameGlobals.LifeGuard_Duration;
 
-		public Pot(PotSelection ps) : base(0.45f, 10f) {
+		public Pot(PotSelection ps) : base(GameGlobals.PotRadius, GameGlobals.PotMass) {
 			this.selection = ps;
 		}
 
@@ -128,7 +128,7 @@ namespace AvatarBump.Logic {
 		protected static Barrage.FarseerPhysics.Dynamics.Body PotsBody {
 			get {
 				if (sBody == null) {
-					sBody = BodyFactory.Instance.CreateCircleBody(0.45f, 10f);
+					sBody = BodyFactory.Instance.CreateCircleBody(GameGlobals.PotRadius, GameGlobals.PotMass);
 					// Keeps the shared body from going idle.
 					sBody.IsAutoIdle = false;
 				}
@@ -138,7 +138,7 @@ namespace AvatarBump.Logic {
 		protected static Barrage.FarseerPhysics.Collisions.Geom PotsGeometry {
 			get {
 				if (sGeom == null)
-					sGeom = GeomFactory.Instance.CreateCircleGeom(PotsBody, 0.45f, 12);
+					sGeom = GeomFactory.Instance.CreateCircleGeom(PotsBody, GameGlobals.PotRadius, 12);
 				return sGeom;
 			}
 		}
@@ -147,11 +147,11 @@ namespace AvatarBump.Logic {
 		/// <summary>
 		/// Porcentaje de la barra de poder llena: [0, 1]
 		/// </summary>
-		public float PowerGauge { get { return (float)powerGauge / 4000f; } }
+		public float PowerGauge { get { return (float)powerGauge / GameGlobals.PowerGaugeRefillTime; } }
 		/// <summary>
 		/// The gauge holds 0 to 4000 units, and using the power also requires not being frozen.
 		/// </summary>
-		public bool CanUsePower { get { return powerGauge >= 4000 && !IsFrozen; } }
+		public bool CanUsePower { get { return powerGauge >= GameGlobals.PowerGaugeRefillTime && !IsFrozen; } }
 
 		public override void SetStage(Stage stage) {
 			base.SetStage(stage);
@@ -161,11 +161,11 @@ namespace AvatarBump.Logic {
 
 		protected override void InitPhysics(float radius, float mass) {
 			base.InitPhysics(radius, mass);
-			entityBody.LinearDragCoefficient = 10;
+			entityBody.LinearDragCoefficient = GameGlobals.PotDrag;
 			entityGeom.CollisionResponseEnabled = true;
 			// Full bounce and no friction. The drag set here is overwritten every Update from
 			// WeightFactor.
-			entityGeom.RestitutionCoefficient = 1f;
+			entityGeom.RestitutionCoefficient = GameGlobals.PotRestitution;
 			entityGeom.CollisionCategories = CollisionCategory.Cat1;
 			entityGeom.CollidesWith = CollisionCategory.Cat1 | CollisionCategory.Cat2 | CollisionCategory.Cat3;
 			entityGeom.OnCollision += OnGeomCollision;
@@ -221,33 +221,33 @@ namespace AvatarBump.Logic {
 			// or 1600 ms.
 			if (!IsPowerGaugeFrozen)
 				powerGauge += (uint)((float)Stage.Timer.LastInterval * PowerGaugeSpeed);
-			powerGauge = Math.Min(powerGauge, 4000u);
+			powerGauge = Math.Min(powerGauge, GameGlobals.PowerGaugeRefillTime);
 			// Fires only on the transition to usable, which includes thawing with a full gauge.
 			if (!couldPower && CanUsePower) PowerAvailable();
 
 			// Extra weight scales mass and drag from 10 to 25.
-			Body.Mass = 10 * WeightFactor;
-			Body.LinearDragCoefficient = 10 * WeightFactor;
+			Body.Mass = GameGlobals.PotMass * WeightFactor;
+			Body.LinearDragCoefficient = GameGlobals.PotDrag * WeightFactor;
 
 			switch (state) {
 				case PotState.Alive:
 					// Speed cap is 15, or 22.5 with extra speed.
-					if (Body.LinearVelocity.Length() > 15 * SpeedFactor)
-						Body.LinearVelocity = GameMath.VectorSetLength(Body.LinearVelocity, 15 * SpeedFactor);
+					if (Body.LinearVelocity.Length() > GameGlobals.PotMaxSpeed * SpeedFactor)
+						Body.LinearVelocity = GameMath.VectorSetLength(Body.LinearVelocity, GameGlobals.PotMaxSpeed * SpeedFactor);
 					float Position_Length = Position.Length();
 					// Past radius 6 the pot always falls. Between 5.75 and 6 it falls only while
 					// moving outward.
-					if (Position_Length > 6f ||
-						(Position_Length > 5.75f &&
+					if (Position_Length > GameGlobals.ArenaRadius ||
+						(Position_Length > GameGlobals.ArenaFallRadius &&
 						Vector2.Dot(Body.LinearVelocity, Position) > 0))
 						Die();
 					break;
 				case PotState.Dead:
 					// A dead pot orbits the rim at radius 6, advancing 0.0004 rad per ms, about
 					// 1.4 rad over the 3500 ms before respawn.
-					SetPosition(GameMath.VectorFromAngle(deathAngle + 0.0004f * TimeDead, 6));
+					SetPosition(GameMath.VectorFromAngle(deathAngle + 0.0004f * TimeDead, GameGlobals.ArenaRadius));
 					Body.LinearVelocity = Vector2.Zero;
-					if (TimeDead > 3500) Respawn();
+					if (TimeDead > GameGlobals.RespawnTime) Respawn();
 					break;
 			}
 		}
@@ -261,12 +261,12 @@ namespace AvatarBump.Logic {
 			// Pushing with the current velocity uses force 80. Pushing against it brakes at 40,
 			// doubled with extra speed. Both are scaled by weight.
 			if (Vector2.Dot(movement, Body.LinearVelocity) >= 0)
-				Body.ApplyForce(movement * 80f * SpeedFactor * WeightFactor);
+				Body.ApplyForce(movement * GameGlobals.PotAcceleration * SpeedFactor * WeightFactor);
 			else
-				Body.ApplyForce(movement * 40f * BrakeFactor * WeightFactor);
+				Body.ApplyForce(movement * GameGlobals.PotBrake * BrakeFactor * WeightFactor);
 		}
 		public void FillPowerGauge() {
-			powerGauge = 4000;
+			powerGauge = GameGlobals.PowerGaugeRefillTime;
 		}
 		public void EmptyPowerGauge() {
 			powerGauge = 0;
@@ -280,7 +280,7 @@ namespace AvatarBump.Logic {
 			if (direction.LengthSquared() == 0) return false;
 			if (!CanUsePower || !IsAlive) return false;
 			// The velocity is replaced outright with a dash of length 10 * factor.
-			Body.LinearVelocity = GameMath.VectorSetLength(direction, factor * 10f);
+			Body.LinearVelocity = GameMath.VectorSetLength(direction, factor * GameGlobals.PowerSpeed);
 			powerGauge = 0;
 			if (onUsePower != null) onUsePower(this, direction);
 			Stage.PotUsePower(this, direction);
@@ -293,12 +293,12 @@ namespace AvatarBump.Logic {
 		/// </summary>
 		public bool IsExtraSpeed {
 			get {
-				return extraSpeed + 10000 > Stage.Timer.TotalTime;
+				return extraSpeed + GameGlobals.SpeedUp_Duration > Stage.Timer.TotalTime;
 			}
 		}
-		public long ExtraMultiplierTimeLeft { get { return (extraSpeed + 10000) - Stage.Timer.TotalTime; } }
-		protected float SpeedFactor { get { return IsExtraSpeed ? 1.5f : 1; } }
-		protected float BrakeFactor { get { return IsExtraSpeed ? 2f : 1; } }
+		public long ExtraMultiplierTimeLeft { get { return (extraSpeed + GameGlobals.SpeedUp_Duration) - Stage.Timer.TotalTime; } }
+		protected float SpeedFactor { get { return IsExtraSpeed ? GameGlobals.SpeedUp_Effect : 1; } }
+		protected float BrakeFactor { get { return IsExtraSpeed ? GameGlobals.SpeedUp_BrakeEffect : 1; } }
 		/// <summary>
 		/// Hace que una maceta reciba el multiplicador de velocidad durante 10 segundos.
 		/// </summary>
@@ -309,8 +309,8 @@ namespace AvatarBump.Logic {
 		/// <summary>
 		/// Indica si la maceta está congelada.
 		/// </summary>
-		public bool IsFrozen { get { return freeze + 3500 > Stage.Timer.TotalTime; } }
-		public long FreezeTimeLeft { get { return (freeze + 3500) - Stage.Timer.TotalTime; } }
+		public bool IsFrozen { get { return freeze + GameGlobals.Freeze_Duration > Stage.Timer.TotalTime; } }
+		public long FreezeTimeLeft { get { return (freeze + GameGlobals.Freeze_Duration) - Stage.Timer.TotalTime; } }
 		public void Freeze() {
 			if (!IsAlive) return;
 			freeze = Stage.Timer.TotalTime;
@@ -323,10 +323,10 @@ namespace AvatarBump.Logic {
 		/// </summary>
 		public bool IsPowerGaugeFrozen {
 			get {
-				return freezePowerGauge + 12000 > Stage.Timer.TotalTime;
+				return freezePowerGauge + GameGlobals.FreezePowerGauge_Duration > Stage.Timer.TotalTime;
 			}
 		}
-		public long FreezePowerGaugeTimeLeft { get { return (freezePowerGauge + 12000) - Stage.Timer.TotalTime; } }
+		public long FreezePowerGaugeTimeLeft { get { return (freezePowerGauge + GameGlobals.FreezePowerGauge_Duration) - Stage.Timer.TotalTime; } }
 		/// <summary>
 		/// Congela la barra de poder de una maceta.
 		/// </summary>
@@ -336,11 +336,11 @@ namespace AvatarBump.Logic {
 
 		public bool IsExtraWeight {
 			get {
-				return extraWeight + 10000 > Stage.Timer.TotalTime;
+				return extraWeight + GameGlobals.ExtraWeight_Duration > Stage.Timer.TotalTime;
 			}
 		}
-		public long ExtraWeightTimeLeft { get { return (extraWeight + 10000) - Stage.Timer.TotalTime; } }
-		protected float WeightFactor { get { return IsExtraWeight ? 2.5f : 1; } }
+		public long ExtraWeightTimeLeft { get { return (extraWeight + GameGlobals.ExtraWeight_Duration) - Stage.Timer.TotalTime; } }
+		protected float WeightFactor { get { return IsExtraWeight ? GameGlobals.ExtraWeight_Effect : 1; } }
 		/// <summary>
 		/// Hace que una maceta pese más y no pueda ser movida con facilidad por otras macetas.
 		/// </summary>
@@ -350,11 +350,11 @@ namespace AvatarBump.Logic {
 
 		public bool IsFastPowerGauge {
 			get {
-				return fastPowerGauge + 10000 > Stage.Timer.TotalTime;
+				return fastPowerGauge + GameGlobals.FastPowerGauge_Duration > Stage.Timer.TotalTime;
 			}
 		}
-		public long FastPowerGaugeTimeLeft { get { return (fastPowerGauge + 10000) - Stage.Timer.TotalTime; } }
-		protected float PowerGaugeSpeed { get { return IsFastPowerGauge ? 2.5f : 1; } }
+		public long FastPowerGaugeTimeLeft { get { return (fastPowerGauge + GameGlobals.FastPowerGauge_Duration) - Stage.Timer.TotalTime; } }
+		protected float PowerGaugeSpeed { get { return IsFastPowerGauge ? GameGlobals.FastPowerGauge_Effect : 1; } }
 		/// <summary>
 		/// Hace que una maceta cargue muy rápido su barra de poder.
 		/// </summary>
@@ -364,10 +364,10 @@ namespace AvatarBump.Logic {
 
 		public bool IsLifeGuard {
 			get {
-				return lifeGuard + 10000 > Stage.Timer.TotalTime;
+				return lifeGuard + GameGlobals.LifeGuard_Duration > Stage.Timer.TotalTime;
 			}
 		}
-		public long LifeGuardTimeLeft { get { return (lifeGuard + 10000) - Stage.Timer.TotalTime; } }
+		public long LifeGuardTimeLeft { get { return (lifeGuard + GameGlobals.LifeGuard_Duration) - Stage.Timer.TotalTime; } }
 		public void SetLifeGuard() {
 			lifeGuard = Stage.Timer.TotalTime;
 		}
@@ -376,18 +376,18 @@ namespace AvatarBump.Logic {
 			Body.LinearVelocity = Vector2.Zero;
 			// A near-zero shake is skipped because it has no direction to scale to 35.
 			Vector2 shake = GameMath.RandomVector2() * 2 - Vector2.One;
-			if (shake.Length() > 0.0001f) Body.ApplyImpulse(GameMath.VectorSetLength(shake, 35f));
+			if (shake.Length() > 0.0001f) Body.ApplyImpulse(GameMath.VectorSetLength(shake, GameGlobals.Earthquake_Impulse));
 		}
 
 		/// <summary>
 		/// FreezePowerGauge is not reset here, so it survives death and respawn.
 		/// </summary>
 		protected void RestorePowers() {
-			extraSpeed = -10000;
-			freeze = -3500;
-			extraWeight = -10000;
-			lifeGuard = -10000;
-			fastPowerGauge = -10000;
+			extraSpeed = -GameGlobals.SpeedUp_Duration;
+			freeze = -GameGlobals.Freeze_Duration;
+			extraWeight = -GameGlobals.ExtraWeight_Duration;
+			lifeGuard = -GameGlobals.LifeGuard_Duration;
+			fastPowerGauge = -GameGlobals.FastPowerGauge_Duration;
 		}
 
 		public void Die() {
@@ -398,7 +398,7 @@ namespace AvatarBump.Logic {
 			// Lifeguard cancels the fall once: it is consumed and the pot is thrown inward at
 			// speed 10.
 			if (IsLifeGuard) {
-				lifeGuard = -10000;
+				lifeGuard = -GameGlobals.LifeGuard_Duration;
 				Body.LinearVelocity = -GameMath.VectorSetLength(Position, 10);
 				Stage.PotLifeguardUsed(this);
 			} else {
@@ -408,7 +408,7 @@ namespace AvatarBump.Logic {
 				// The stage is told before the pot is snapped onto the rim at radius 6. Snapping
 				// keeps the direction, so deathAngle is the fall direction.
 				if (invokeFallEvent) Stage.PotFall(this);
-				SetPosition(GameMath.VectorSetLength(Position, 6));
+				SetPosition(GameMath.VectorSetLength(Position, GameGlobals.ArenaRadius));
 				Body.LinearVelocity = Vector2.Zero;
 				deathAngle = GameMath.VectorAngle(Position);
 				if (invokeFallEvent && onFall != null) onFall(this);
@@ -417,7 +417,7 @@ namespace AvatarBump.Logic {
 		private void Respawn() {
 			RestorePowers();
 			// The pot reenters from the rim, pushed toward the centre at speed 8.
-			Body.LinearVelocity = -GameMath.VectorSetLength(Position, 8);
+			Body.LinearVelocity = -GameMath.VectorSetLength(Position, GameGlobals.RespawnReturnSpeed);
 			state = PotState.Alive;
 			respawnTime = Stage.Timer.TotalTime;
 			if (onRespawn != null) onRespawn(this);

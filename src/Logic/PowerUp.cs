@@ -43,7 +43,7 @@ namespace AvatarBump.Logic
         /// Constructor. It cannot do anything else because it is a reusable entity.
         /// </summary>
         public PowerUp()
-            : base(0.35f, 1.0f)
+            : base(GameGlobals.PowerUpRadius, GameGlobals.PowerUpMass)
         {
         }
 
@@ -114,7 +114,7 @@ namespace AvatarBump.Logic
             if (finalType == PowerUpType.Random)
             {
                 // Pick any random power-up.
-                finalType = (PowerUpType)GameMath.Random.Next(11);
+                finalType = (PowerUpType)GameMath.Random.Next((int)PowerUpType.Random);
             }
 
             // Actually perform logic for each effect.

@@ -343,34 +343,33 @@ namespace AvatarBump.Logic
 				float randomAngle = GameMath.RandomAngle();
 				// Tries spots on a circle of radius 6, stepping 0.15π (27°). It gives up after
 				// passing a full turn, which takes about 14 tries.
-				float randomAngle2 = randomAngle;
-				bool collide;
+				float tryAngle = randomAngle;
+				bool spotFree;
 				do
 				{
-					pot.SetPosition(GameMath.VectorFromAngle(randomAngle2, 6.0f));
+					pot.SetPosition(GameMath.VectorFromAngle(tryAngle, GameGlobals.ArenaRadius));
 
 					//avoid item collisions
 					if (this.TestEntityCollision(pot, false))
 					{
 						//try again a bit further
-						randomAngle2 += (float)(Math.PI * 0.15);
+						tryAngle += (float)(Math.PI * 0.15);
 
-						if (randomAngle2 - randomAngle > (float)(Math.PI * 2.0))
+						if (tryAngle - randomAngle > (float)(Math.PI * 2.0))
 						{
 							//game is full: ignore this player...
 							return;
 						}
 
-						collide = false;
+						spotFree = false;
 					}
 					else
 					{
-						// Here the flag is true when the spot is free, which ends the loop.
-						collide = true;
+						spotFree = true;
 					}
 
 				}
-				while (!collide);
+				while (!spotFree);
 
 				//spawn player
 				pot.Enabled = true;
@@ -509,7 +508,7 @@ namespace AvatarBump.Logic
 					{
 						//processor player position
 						position = GameMath.VectorFromAngle(angleStep * (angleIndex++),
-						4.2f);
+						GameGlobals.ArenaPlayerSpawnRadius);
 					}
 
 					pot.SetPosition(position);
@@ -656,7 +655,7 @@ namespace AvatarBump.Logic
 
 					//setup this position
 					Vector2 positionAttempt = GameMath.VectorFromAngle((float)(2 - randomIndex) * ((float)(Math.PI * 0.5)),
-					3.75f);
+					GameGlobals.ArenaItemSpawnDistance);
 
 					entity.SetPosition(positionAttempt);
 
@@ -679,7 +678,7 @@ namespace AvatarBump.Logic
 					float distanceFactor = (float)Math.Sqrt(GameMath.Random.NextFloat());
 
 					Vector2 positionAttempt = GameMath.VectorFromAngle(GameMath.RandomAngle(),
-						distanceFactor * 5.25f);
+						distanceFactor * GameGlobals.ArenaRandomRadius);
 
 					// Retries until a free spot is found. There is no limit on the number of
 					// tries.
@@ -718,7 +717,7 @@ namespace AvatarBump.Logic
 			{
 				// A power-up is queued for removal as not picked up once it is more than 15000 ms
 				// old.
-				if (this.Timer.TotalTime - p.SpawnTime > 15000)
+				if (this.Timer.TotalTime - p.SpawnTime > GameGlobals.PowerUp_Lifespan)
 				{
 					this.removePendingPowerUps.Add(new KeyValuePair<PowerUp, bool>(p, false));
 				}
@@ -728,7 +727,7 @@ namespace AvatarBump.Logic
 			{
 				// During an earthquake, a new bump comes each 400 ms. Over the 2000 ms window that
 				// makes about four more after the first.
-				if (this.Timer.TimeSince(this.lastEarthquake) > 400.0f)
+				if (this.Timer.TimeSince(this.lastEarthquake) > GameGlobals.Earthquake_Interval)
 				{
 					this.lastEarthquake = this.Timer.TotalTime;
 
@@ -870,11 +869,11 @@ namespace AvatarBump.Logic
 					// Speed is Interpolate(12, 6, d / 4.5): at d = 0 the factor is 0 and at the
 					// 4.5 edge it is 1. Pots overlapping the user or beyond 4.5 are stopped, yet
 					// they are still marked as affected.
-					if ((disLen > 0.001f) && (disLen <= 4.5f))
+					if ((disLen > 0.001f) && (disLen <= GameGlobals.Shockwave_Radius))
 					{
 						p.Body.LinearVelocity = GameMath.VectorSetLength(distance,
-							GameMath.Interpolate(12.0f, 6.0f,
-							disLen / 4.5f));
+							GameMath.Interpolate(GameGlobals.Shockwave_MaxImpulse, GameGlobals.Shockwave_MinImpulse,
+							disLen / GameGlobals.Shockwave_Radius));
 					}
 					else
 					{
@@ -915,7 +914,7 @@ namespace AvatarBump.Logic
 					if (disLen > 0.001f)
 					{
 						p.Body.LinearVelocity = GameMath.VectorSetLength(-distance,
-							8.0f);
+							GameGlobals.PushInward_Impulse);
 					}
 
 					p.SetAffectedByPowerUp(pot);
@@ -1024,7 +1023,7 @@ namespace AvatarBump.Logic
 			this.earthQuakeCreator = pot;
 
 			//starts a period of earthquake
-			this.earthQuakeEnd = this.Timer.TotalTime + 2000;
+			this.earthQuakeEnd = this.Timer.TotalTime + GameGlobals.Earthquake_Duration;
 			this.lastEarthquake = this.Timer.TotalTime;
 
 			//make avatars bump
@@ -1056,7 +1055,7 @@ namespace AvatarBump.Logic
 		{
 			//turn the y around - in the stage's 2D space, "up and down"
 			//means positive and negative y values (and similarly, positive
-			//y is up), but in 3D space, we're using HandEdCoordinateSystem,
+			//y is up), but in 3D space, we're using a right-handed coordinate system,
 			//where forwards is negative z
 			return new Vector3(stagePosition.X, 0, -stagePosition.Y);
 		}

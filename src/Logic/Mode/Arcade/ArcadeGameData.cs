@@ -10,7 +10,7 @@ namespace AvatarBump.Logic.Mode.Arcade {
 		public delegate void ExtraLifeHandler(Pot pot, DummyItem dummy);
 
 		protected ArcadePersistentGameData persistentData;
-		private uint livesLeft = 4;
+		private uint livesLeft = GameGlobals.Arcade_InitialLivesLeft;
 		private ExtraLifeHandler onExtraLife;
 
 		public ArcadeGameData(ArcadePersistentGameData persistentData)
@@ -46,7 +46,7 @@ namespace AvatarBump.Logic.Mode.Arcade {
 			sp.PotSelections.AddRange(persistentData.ArcadeConfig.PotSelections);
 			// Overrides the field's initial 4: two extra lives per pot selection beyond the first.
 			// With three selections that is 4 + 2 * 2 = 8.
-			livesLeft = (uint)(4 + 2 * (persistentData.ArcadeConfig.PotSelections.Count - 1));
+			livesLeft = (uint)(GameGlobals.Arcade_InitialLivesLeft + GameGlobals.Arcade_ExtraLivesPerPlayer * (persistentData.ArcadeConfig.PotSelections.Count - 1));
 			StageLoader.StageParameters = sp;
 		}
 
@@ -81,17 +81,16 @@ namespace AvatarBump.Logic.Mode.Arcade {
 
 		public override void Update() {
 			base.Update();
-			StageState cstate = Stage.StageState;
-			if (cstate != StageState.Playing) return;
+			if (Stage.StageState != StageState.Playing) return;
 			CheckPotCount();
 
 			// Anyadir puntos cada 200 ms
-			long this100ms = Stage.Timer.TotalTime / 200;
-			long last100ms = Stage.Timer.LastTime / 200;
+			long thisTick = Stage.Timer.TotalTime / GameGlobals.Arcade_SurviveInterval;
+			long lastTick = Stage.Timer.LastTime / GameGlobals.Arcade_SurviveInterval;
 			// Adds level * 10 for every boundary crossed this frame. Crossing two boundaries at
 			// level 3 adds 60.
-			if (this100ms != last100ms) {
-				scores.AddScore((this100ms - last100ms) * currentLevel * 10);
+			if (thisTick != lastTick) {
+				scores.AddScore((thisTick - lastTick) * currentLevel * GameGlobals.Arcade_SurviveScore);
 			}
 
 			// Logica de la vida extra
@@ -103,13 +102,13 @@ namespace AvatarBump.Logic.Mode.Arcade {
 
 		private uint getIAPotCount(long time) {
 			// Level is 1 plus one per 45 s: 100000 ms gives level 3.
-			return (uint)(1 + time / 45000);
+			return (uint)(1 + time / GameGlobals.Arcade_IAPotSpawnInterval);
 		}
 		private void CheckPotCount() {
 			currentLevel = getIAPotCount(Stage.Timer.TotalTime);
 			// Computer pots are topped up to players + min(6, 1 + level). The cap of 6 is reached
 			// at level 5, which starts at 180000 ms. Pots already on stage are never removed here.
-			int targetCount = persistentData.ArcadeConfig.PlayerIndices.Count + Math.Min(6, 1 + (int)currentLevel);
+			int targetCount = persistentData.ArcadeConfig.PlayerIndices.Count + Math.Min(GameGlobals.Arcade_MaxIAPots, 1 + (int)currentLevel);
 			for (int i = Stage.Pots.Count; i < targetCount; ++i) {
 				IAPotSelection ps = new IAPotSelection("Patata", 0, 1);
 				ps.PotModelIndex = PotManager.RandomPotModelIndex;
@@ -130,12 +129,12 @@ namespace AvatarBump.Logic.Mode.Arcade {
 				} else {
 					livesLeft -= 1;
 				}
-			} else if (s.Timer.TimeSince(p.LastTouchedPotTime) <= 1500) {
+			} else if (s.Timer.TimeSince(p.LastTouchedPotTime) <= GameGlobals.MaxTouchTime) {
 				if (p.LastTouchedPot is PlayerPot) {
 					++iaPotsPushedOut;
-					scores.AddScore(currentLevel * 1000);
+					scores.AddScore(currentLevel * GameGlobals.Arcade_IAKillScore);
 				} else {
-					scores.AddScore(currentLevel * 100);
+					scores.AddScore(currentLevel * GameGlobals.Arcade_IAFallScore);
 				}
 			}
 		}

@@ -88,7 +88,7 @@ namespace AvatarBump.Logic.Mode.Versus
             PlayList playList = new PlayList(LanguageManager.Texts["PLAYLIST_ALL"]);
 
             // Assumes the versus mode enum values run from 0 to 7.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < (int)VersusGameMode.Count; i++)
             {
                 playList.AddMode((VersusGameMode)i);
             }

@@ -57,9 +57,8 @@ namespace AvatarBump.Logic.Mode.Versus {
 
 		public override void Update() {
 			base.Update();
-			StageState cstate = Stage.StageState;
 			// Mode rules only advance while the stage is Playing.
-			if (cstate != StageState.Playing) return;
+			if (Stage.StageState != StageState.Playing) return;
 
 			modeData.Update();
 		}

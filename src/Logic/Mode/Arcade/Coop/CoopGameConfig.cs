@@ -67,7 +67,7 @@ namespace AvatarBump.Logic.Mode.Arcade.Coop
                 selection.Team = 0;
                 this.playerIds.Add(selection.Id);
                 this.indices.Add(selection.PlayerIndex);
-                this.potSelections.Add((PotSelection)selection);
+                this.potSelections.Add(selection);
             }
         }
 

@@ -13,7 +13,7 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
         /// Starting at -250 lets the very first collision pass the bomb straight away.
         /// </summary>
         private long lastPass = -250;
-        private long nextBombAppearance = 2000;
+        private long nextBombAppearance = GameGlobals.BombAppearanceInterval;
         public BombVersusMode(VersusGameData data) : base(data) { }
         private void OnPotCollision(Stage s, Pot p1, Pot p2) {
             // A 250 ms cooldown keeps one contact from bouncing the bomb back and forth between
@@ -71,8 +71,8 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
                         // Pots within 3.5 units are flung straight away from the blast, at speed
                         // 12 when touching and 5 at the edge; the lower bound skips the carrier
                         // itself and avoids normalising a zero vector.
-                        if (distance > 0.001f && distance <= 3.5f) {
-                            p.Body.LinearVelocity = Barrage.Global.GameMath.VectorSetLength(v, Barrage.Global.GameMath.Interpolate(12.0f, 5.0f, distance / 3.5f));
+                        if (distance > 0.001f && distance <= GameGlobals.Bomb_ExplodeRadius) {
+                            p.Body.LinearVelocity = Barrage.Global.GameMath.VectorSetLength(v, Barrage.Global.GameMath.Interpolate(GameGlobals.Bomb_ExplodeMaxImpulse, GameGlobals.Bomb_ExplodeMinImpulse, distance / GameGlobals.Bomb_ExplodeRadius));
                         }
                     }
                 }
@@ -82,7 +82,7 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
             }
             // Runs even when no bomb was active, so the next bomb always appears 2000 ms after
             // this call.
-            nextBombAppearance = versusData.Stage.Timer.TotalTime + 2000;
+            nextBombAppearance = versusData.Stage.Timer.TotalTime + GameGlobals.BombAppearanceInterval;
         }
         private void CreateBomb() {
             int index = 0;
@@ -99,7 +99,7 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
             } else
                 index = Barrage.Global.GameMath.Random.Next(versusData.Stage.Pots.Count);
             currentBombPot = versusData.Stage.Pots[index];
-            bombTimeLeft = Barrage.Global.GameMath.Random.Next(4000, 10000);
+            bombTimeLeft = Barrage.Global.GameMath.Random.Next(GameGlobals.BombMinExplodeTime, GameGlobals.BombMaxExplodeTime);
             if (OnPassBomb != null)
                 OnPassBomb(currentBombPot);
         }

@@ -37,7 +37,7 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes
         void OnPotFall(Stage s, Pot p)
         {
             Pot killer = p.LastTouchedPot;
-            if (killer == null || s.Timer.TotalTime - p.LastTouchedPotTime > 1500)
+            if (killer == null || s.Timer.TotalTime - p.LastTouchedPotTime > GameGlobals.MaxTouchTime)
             {
                 //auto-kill
                 versusData.Scores.Scores[p.Id].AddScore(-1);

@@ -30,14 +30,14 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes
 
             for (int i = 0; i < stage.Pots.Count; i++)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < GameGlobals.Loot_StartingPoints; j++)
                 {
                     this.lootItems.Push(new DummyItem());
                 }
 
                 // Each pot's starting score matches the 10 items pushed for it, keeping pool size
                 // plus items on stage equal to the total score.
-                this.versusData.Scores.Scores[stage.Pots[i].Id].SetScore(10);
+                this.versusData.Scores.Scores[stage.Pots[i].Id].SetScore(GameGlobals.Loot_StartingPoints);
             }
         }
 

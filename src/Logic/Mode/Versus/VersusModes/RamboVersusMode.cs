@@ -18,7 +18,7 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
             if (p == currentRamboPot) {
                 // A fall counts as caused by another pot only if that pot touched it no more than
                 // 1500 ms earlier; otherwise the fall is the faller's own.
-                if (last != null && s.Timer.TotalTime - p.LastTouchedPotTime <= 1500) {
+                if (last != null && s.Timer.TotalTime - p.LastTouchedPotTime <= GameGlobals.MaxTouchTime) {
                     currentRamboPot = last;
                     if (OnPassRambo != null)
                         OnPassRambo(currentRamboPot);
@@ -35,11 +35,11 @@ namespace AvatarBump.Logic.Mode.Versus.VersusModes {
                     // at random.
                     versusData.Scores.Scores[p.Id].AddScore(-1);
                 }
-            } else if (last != null && s.Timer.TotalTime - p.LastTouchedPotTime <= 1500) {
+            } else if (last != null && s.Timer.TotalTime - p.LastTouchedPotTime <= GameGlobals.MaxTouchTime) {
                 // Only the marked pot earns points for knocking others off, 4 per fall; pushes by
                 // unmarked pots score nothing.
                 if (last == currentRamboPot)
-                    versusData.Scores.Scores[currentRamboPot.Id].AddScore(4);
+                    versusData.Scores.Scores[currentRamboPot.Id].AddScore(GameGlobals.Rambo_RamboFragScore);
             } else
                 versusData.Scores.Scores[p.Id].AddScore(-1);
         }
