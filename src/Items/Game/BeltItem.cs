@@ -47,7 +47,7 @@ namespace AvatarBump.Items.Game
         {
             // Yaw is driven by absolute stage time, at 0.4 radians per second, so the angle stays
             // in step with the timer without accumulating.
-            Motion.Rotation = Quaternion.CreateFromYawPitchRoll(0.4f * stage.Timer.TotalTimeSeconds, 0, 0);
+            Motion.Rotation = Quaternion.CreateFromYawPitchRoll(Logic.GameGlobals.BeltTurnSpeed * stage.Timer.TotalTimeSeconds, 0, 0);
             base.DoUpdate();
         }
     }

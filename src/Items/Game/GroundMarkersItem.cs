@@ -31,7 +31,7 @@ namespace AvatarBump.Items.Game
             for (int i = 0; i < 4; i++)
             {
                 // The angles are π, π/2, 0 and -π/2 for i from 0 to 3, at radius 3.75.
-                Vector2 pos = GameMath.VectorFromAngle(MathHelper.PiOver2 * (2 - i), 3.75f);
+                Vector2 pos = GameMath.VectorFromAngle(MathHelper.PiOver2 * (2 - i), Logic.GameGlobals.ArenaItemSpawnDistance);
                 groundMarkers.AddMarker(new Vector3(pos.X, 0.0f, -pos.Y), new Color((byte)64, (byte)64, (byte)64), GameMath.RandomAngle(), 0.595f);
             }
 
